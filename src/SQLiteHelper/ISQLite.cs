@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace Peldenix
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+    }
+}

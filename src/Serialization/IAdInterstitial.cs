@@ -1,0 +1,7 @@
+namespace Peldenix
+{
+   public interface IAdInterstitial
+    {
+        void ShowAd();
+    }
+}
