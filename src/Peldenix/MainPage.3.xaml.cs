@@ -3,13 +3,82 @@ using SQLite;
 using Plugin.Connectivity.Abstractions;
 using Plugin.Connectivity;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 
 namespace Peldenix
 {
     public partial class MainPage : ContentPage
     {
+        private global::Xamarin.Forms.Grid GridMarco;
+        private global::Xamarin.Forms.Image imgBannerPeldenix;
+        private global::Xamarin.Forms.Label lblBannerP;
+        private global::Xamarin.Forms.Label lblInfoDebug;
+        private global::Xamarin.Forms.Grid GridAciertos;
+        private global::Xamarin.Forms.Image imgAct;
+        private global::Xamarin.Forms.Button btnDescargar;
+        private global::Xamarin.Forms.Label lblLogo;
+        private global::Xamarin.Forms.Image imgMenu;
+        private global::Xamarin.Forms.Button btnMenu;
+        private global::Xamarin.Forms.Grid GridTablaGeneral;
+        private global::Xamarin.Forms.Grid GridTablaE8;
+        private global::Xamarin.Forms.Grid GridTablaHorarios;
+        private global::Xamarin.Forms.Grid GridTablaEstimacion;
+        private global::Xamarin.Forms.Grid GridTablaPremios;
+        private global::Xamarin.Forms.Grid GridTablaSemaforo;
+        private global::Xamarin.Forms.Grid GridTablaRentabilidad;
+        private global::Xamarin.Forms.Grid GridTabla;
+        private global::Xamarin.Forms.Grid GridTablaMenu;
+        private global::Xamarin.Forms.Label lblJorSeleccionada;
+        private global::Xamarin.Forms.Image imgIntroJornada;
+        private global::Xamarin.Forms.Button btnIntroJornada;
+        private global::Xamarin.Forms.Image imgIntroMultiple;
+        private global::Xamarin.Forms.Button btnIntroMultiple;
+        private global::Xamarin.Forms.Image imgcolumnasAmarillo;
+        private global::Xamarin.Forms.Button btnIntroCols;
+        private global::Xamarin.Forms.Image imgImportPeldenix;
+        private global::Xamarin.Forms.Button btnImportPeldenix;
+        private global::Xamarin.Forms.Label lblJorPeldenix;
+        private global::Xamarin.Forms.Image imgSelectPeldenix;
+        private global::Xamarin.Forms.Button btnSelectPeldenix;
+        private global::Xamarin.Forms.Label lblJorMultiple;
+        private global::Xamarin.Forms.Image imgSelectMultiple;
+        private global::Xamarin.Forms.Button btnSelectMultiple;
+        private global::Xamarin.Forms.Label lblJorSimples;
+        private global::Xamarin.Forms.Image imgSelectSimples;
+        private global::Xamarin.Forms.Button btnSelectSimples;
+        private global::Xamarin.Forms.Image imgActualizarDefinitivos;
+        private global::Xamarin.Forms.Button btnActualizarDefinitivos;
+        private global::Xamarin.Forms.Image imgActualizarParciales;
+        private global::Xamarin.Forms.Image imgActualizarParciales2;
+        private global::Xamarin.Forms.Button btnActualizarParciales;
+        private global::Xamarin.Forms.Button btnActualizarParciales2;
+        private global::Xamarin.Forms.Image imgVerParciales;
+        private global::Xamarin.Forms.Button btnVerParciales;
+        private global::Xamarin.Forms.Image imgAjustesMenu;
+        private global::Xamarin.Forms.Button btnSettingsMenu;
+        private global::Xamarin.Forms.Label lWebScraping;
+        private global::Xamarin.Forms.Grid GridIconos;
+        private global::Xamarin.Forms.Image imgColumnas;
+        private global::Xamarin.Forms.Image imgColumnasAmarillo;
+        private global::Xamarin.Forms.Button btnPorcentajes;
+        private global::Xamarin.Forms.Image imgPorcentajes;
+        private global::Xamarin.Forms.Button btnRentabilidad;
+        private global::Xamarin.Forms.Image imgSemaforo;
+        private global::Xamarin.Forms.Button btnSemaforo;
+        private global::Xamarin.Forms.Image imgHorario;
+        private global::Xamarin.Forms.Button btnHorario;
+        private global::Xamarin.Forms.Image imgEstimacion;
+        private global::Xamarin.Forms.Button btnEstimacion;
+        private global::Xamarin.Forms.Image imgPremios;
+        private global::Xamarin.Forms.Button btnPremios;
+        private global::Xamarin.Forms.Image imgAltDefi;
+        private global::Xamarin.Forms.Image imgAltProv;
+        private global::Xamarin.Forms.Button btnAlternar;
+        private global::Xamarin.Forms.Label lblE8;
+        private global::Xamarin.Forms.Image imgOchoE8;
+        private global::Xamarin.Forms.Image imgColumnasE8;
+        private global::Xamarin.Forms.Button btnE8;
+
         private void __InitComponentRuntime() {
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::Peldenix.MainPage));
             GridMarco = this.FindByName<global::Xamarin.Forms.Grid>("GridMarco");

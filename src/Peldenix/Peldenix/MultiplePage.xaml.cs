@@ -1,4 +1,3 @@
-using DauUtil;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
