@@ -917,7 +917,7 @@ namespace Peldenix
         public async Task Descargar2_ResultadosJornada(Label l)
         {
             string sUrl;
-            if (quinielaCombis == null && Jornada == 0) sUrl = "https://www.quinielista.es/xml2/jornada.asp"; else sUrl = "https://quinielista.es/xml2/jornada.asp?jornada=" + Jornada.ToString();
+            if (quinielaCombis == null && Jornada == 0) sUrl = settings.UrlDatosJornada.Replace("{0}", ""); else sUrl = settings.UrlDatosJornada.Replace("{0}", Jornada.ToString());
             Uri requestUri = new Uri(sUrl);
             HttpClient httpClient = new HttpClient();
             quinielista = null;

@@ -96,9 +96,9 @@ namespace Peldenix
         {
             if (datosGlobales.CargandoDatos) return;
 
-            if(datosGlobales.PorcentajesLAExml.TieneErrores)
+            if(datosGlobales.Cargados && datosGlobales.PorcentajesLAExml.TieneErrores)
                 return;
-            if (datosGlobales.PorcentajesBFxml.TieneErrores)
+            if (datosGlobales.Cargados && datosGlobales.PorcentajesBFxml.TieneErrores)
                 return;
             if (datosGlobales.Procesados)
             {
