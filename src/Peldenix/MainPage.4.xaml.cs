@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 using Xamarin.Forms;
 
 namespace Peldenix
@@ -47,12 +50,128 @@ namespace Peldenix
             datosGlobales.ActualizarDeSettings();
         }
 
+        // Recarga resultados y porcentajes de datosGlobales.Jornada conservando las columnas. Espera a que termine:
+        // quien la llama (JornadaPage, MultiplePage) sigue con los datos ya cargados.
         public void ActualizarResultadosYPorcentajes()
         {
+            datosGlobales.CargandoDatos = true;
+            EsperarAsyncVoid(() => datosGlobales.GetAllData(lblLogo, imgAct, GridAciertos, lblInfoDebug, true, this, 0));
+            VaciarTablaHorarios();
+            aciertosRellenada = false;
         }
 
+        // GetAllData la llama con false al terminar; el código no dice para qué es el parámetro.
         public void ActualizarJornadasBotones(bool b)
         {
+            lblJorSeleccionada.Text = "Jornada " + datosGlobales.Jornada;
+            lblJorPeldenix.Text = "J" + datosGlobales.JornadaPeldenix;
+            lblJorMultiple.Text = "J" + datosGlobales.multiple.Jornada;
+            lblJorSimples.Text = "J" + datosGlobales.JornadaColumnasSimples;
+        }
+
+        private void BtnMenu_Clicked(object sender, EventArgs e)
+        {
+            OcultarTodas();
+            GridTablaMenu.IsVisible = true;
+        }
+
+        private void BtnIntroJornada_Clicked(object sender, EventArgs e)
+        {
+            Navigation.PushModalAsync(new JornadaPage(datosGlobales, this));
+        }
+
+        private void BtnIntroMultiple_Clicked(object sender, EventArgs e)
+        {
+            if (datosGlobales.Cargados) Navigation.PushModalAsync(new MultiplePage(datosGlobales, this));
+            else lblLogo.Text = "DATOS NO DESCARGADOS";
+        }
+
+        private void BtnIntroCols_Clicked(object sender, EventArgs e)
+        {
+            if (datosGlobales.Cargados) Navigation.PushModalAsync(new IntroColums(datosGlobales, this));
+            else lblLogo.Text = "DATOS NO DESCARGADOS";
+        }
+
+        private void BtnSettingsMenu_Clicked(object sender, EventArgs e)
+        {
+            Navigation.PushModalAsync(new SettingsPage(datosGlobales.settings));
+        }
+
+        // Vuelve a descargar las columnas Peldenix
+        private void BtnSelectPeldenix_Clicked(object sender, EventArgs e)
+        {
+            if (datosGlobales.CargandoDatos) return;
+            datosGlobales.CargandoDatos = true;
+            VaciarTablaHorarios();
+            aciertosRellenada = false;
+            datosGlobales.GetAllData(lblLogo, imgAct, GridAciertos, lblInfoDebug, false, this, 0);
+        }
+
+        // La múltiple guardada pasa a ser las columnas, como en el "Tomar" de MultiplePage
+        private void BtnSelectMultiple_Clicked(object sender, EventArgs e)
+        {
+            if (!datosGlobales.Cargados)
+            {
+                lblLogo.Text = "DATOS NO DESCARGADOS";
+                return;
+            }
+            datosGlobales.quinielaCombis = new QuinielaCombis(datosGlobales.multiple, datosGlobales);
+            TomarColumnas();
+        }
+
+        // Las columnas simples guardadas pasan a ser las columnas, como en el "Tomar" de IntroColums
+        private void BtnSelectSimples_Clicked(object sender, EventArgs e)
+        {
+            if (!datosGlobales.Cargados)
+            {
+                lblLogo.Text = "DATOS NO DESCARGADOS";
+                return;
+            }
+            if (datosGlobales.simples.Count == 0) return;
+            datosGlobales.quinielaCombis.Columna = datosGlobales.simples;
+            TomarColumnas();
+        }
+
+        private void TomarColumnas()
+        {
+            datosGlobales.ordenColumnaEstimada = 0;
+            datosGlobales.ProcesarDatos();
+            VaciarTablaHorarios();
+            aciertosRellenada = false;
+            RellenarAciertos();
+        }
+
+        // Ejecuta un método async void y espera a que termine, atendiendo sus continuaciones en este mismo hilo.
+        private static void EsperarAsyncVoid(Action accion)
+        {
+            SynchronizationContext anterior = SynchronizationContext.Current;
+            var contexto = new ContextoEspera();
+            SynchronizationContext.SetSynchronizationContext(contexto);
+            try
+            {
+                contexto.OperationStarted();
+                accion();
+                contexto.OperationCompleted();
+                foreach (var (continuacion, estado) in contexto.Cola.GetConsumingEnumerable())
+                {
+                    continuacion(estado);
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(anterior);
+            }
+        }
+
+        private class ContextoEspera : SynchronizationContext
+        {
+            int operaciones;
+
+            public readonly BlockingCollection<(SendOrPostCallback, object)> Cola = new BlockingCollection<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) { Cola.Add((d, state)); }
+            public override void OperationStarted() { Interlocked.Increment(ref operaciones); }
+            public override void OperationCompleted() { if (Interlocked.Decrement(ref operaciones) == 0) Cola.CompleteAdding(); }
         }
     }
 }
