@@ -24,6 +24,10 @@ namespace Peldenix
 
 		public string UrlDatosUsuarios { get; set; }
 
+        public string UrlResultadosParciales { get; set; }
+
+        public string UrlResultadosParciales2 { get; set; }
+
 		public string Usuario { get; set; }
 
 		public string Password { get; set; }
@@ -49,6 +53,8 @@ namespace Peldenix
             UrlPorcentajeLAE = "http://quinielas-datos.example/quiniela/xml/porcentajes_edu.php?jor={0}&temp={1}&tipo=porcentajes_lae";
             UrlPorcentajeBF = "http://quinielas-datos.example/quiniela/xml/porcentajes_edu.php?jor={0}&temp={1}&tipo=porcentajes_tecnicos";
             UrlDatosUsuarios = "http://quinielas-datos.example/quiniela/xml/Usuarios.xml";
+            UrlResultadosParciales = "https://www.quiniela15.com/resultados-quiniela/{0}";
+            UrlResultadosParciales2 = "https://www.combinacionganadora.com/quiniela/{0}-{1}/jornada-{2}";
             
             Usuario = "";
             Password = "";

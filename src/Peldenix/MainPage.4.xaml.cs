@@ -141,6 +141,58 @@ namespace Peldenix
             RellenarAciertos();
         }
 
+        // Resultados parciales de cada una de las dos páginas de resultados
+        private async void BtnActualizarParciales_Clicked(object sender, EventArgs e)
+        {
+            if (!datosGlobales.Cargados)
+            {
+                lblLogo.Text = "DATOS NO DESCARGADOS";
+                return;
+            }
+            TomarParciales(await WebScraping.ResultadosProvisionales(datosGlobales, imgActualizarParciales));
+        }
+
+        private async void BtnActualizarParciales2_Clicked(object sender, EventArgs e)
+        {
+            if (!datosGlobales.Cargados)
+            {
+                lblLogo.Text = "DATOS NO DESCARGADOS";
+                return;
+            }
+            TomarParciales(await WebScraping.ResultadosProvisionales2(datosGlobales, imgActualizarParciales2));
+        }
+
+        private void TomarParciales(ResultadosParciales parciales)
+        {
+            if (WebScraping.Correcto(parciales.CombGanadoraParcial))
+            {
+                datosGlobales.ResultadosParciales = parciales;
+                datosGlobales.CombinacionGanadoraWS = WebScraping.CombinarConReal(parciales.CombGanadoraParcial, datosGlobales.CombinacionGanadoraReal);
+                CargarCombinacion(datosGlobales.CombinacionGanadoraWS);
+            }
+            lWebScraping.Text = parciales.CombGanadoraParcial;
+        }
+
+        // Pasa de la combinación parcial a la definitiva y al revés, según la imagen que muestra ActualizarBotonAlternar
+        private void BtnAlternar_Clicked(object sender, EventArgs e)
+        {
+            if (imgAltProv.IsVisible) CargarCombinacion(datosGlobales.CombinacionGanadoraWS);
+            else if (imgAltDefi.IsVisible) CargarCombinacion(datosGlobales.CombinacionGanadoraReal);
+        }
+
+        private void CargarCombinacion(string combinacion)
+        {
+            datosGlobales.ordenColumnaEstimada = 0;
+            datosGlobales.CombinacionGanadora = combinacion;
+            datosGlobales.CGaiCG();
+            datosGlobales.ProcesarDatos();
+            datosGlobales.ProcesarDatosE8();
+            aciertosRellenada = false;
+            RellenarAciertos();
+            ActualizarBotonAlternar();
+            ActualizarActual();
+        }
+
         // Ejecuta un método async void y espera a que termine, atendiendo sus continuaciones en este mismo hilo.
         private static void EsperarAsyncVoid(Action accion)
         {

@@ -273,20 +273,20 @@ namespace Peldenix
 
         public static async Task<ResultadosParciales> ResultadosProvisionales2(DatosGlobales datosGlobales, Image img)
         {
-            return await ResultadosProvisionales2(img, datosGlobales.Jornada, datosGlobales.Temporada);
+            return await ResultadosProvisionales2(img, datosGlobales.Jornada, datosGlobales.Temporada, datosGlobales.settings.UrlResultadosParciales2);
         }
 
         public static async Task<ResultadosParciales> ResultadosProvisionales(DatosGlobales datosGlobales, Image img)
         {
-            return await ResultadosProvisionales(img, datosGlobales.Jornada);
+            return await ResultadosProvisionales(img, datosGlobales.Jornada, datosGlobales.settings.UrlResultadosParciales);
         }
 
-        public static async Task<ResultadosParciales> ResultadosProvisionales(Image img, int jornada)
+        public static async Task<ResultadosParciales> ResultadosProvisionales(Image img, int jornada, string formatoUrl = "https://www.quiniela15.com/resultados-quiniela/{0}")
         {
             var resParciales = new ResultadosParciales();
             try
             {
-                url = "https://www.quiniela15.com/resultados-quiniela/" + jornada;
+                url = String.Format(formatoUrl, jornada);
 
                 var resDefinitivos = "";
                 var resEnJuego = ""; //En juego con parciales
@@ -402,9 +402,9 @@ namespace Peldenix
             }
         }
 
-        public static async Task<ResultadosParciales> ResultadosProvisionales2(Image img, int jornada, int temporada)
+        public static async Task<ResultadosParciales> ResultadosProvisionales2(Image img, int jornada, int temporada, string formatoUrl = "https://www.combinacionganadora.com/quiniela/{0}-{1}/jornada-{2}")
         {
-            url = String.Format("https://www.combinacionganadora.com/quiniela/{0}-{1}/jornada-{2}", (temporada - 1).ToString(),
+            url = String.Format(formatoUrl, (temporada - 1).ToString(),
                 temporada.ToString(), jornada.ToString());
 
             var resDefinitivos = "";

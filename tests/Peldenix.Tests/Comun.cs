@@ -55,6 +55,8 @@ namespace Peldenix.Tests
                 UrlDatosJornada = Feeds + "/quinielista/jornada/{0}.xml",
                 UrlPorcentajeLAE = Feeds + "/porcentajes/lae/{1}/{0}.xml",
                 UrlPorcentajeBF = Feeds + "/porcentajes/bf/{1}/{0}.xml",
+                UrlResultadosParciales = Feeds + "/parciales/quiniela15/{0}.html",
+                UrlResultadosParciales2 = Feeds + "/parciales/combinacionganadora/{0}-{1}/jornada-{2}.html",
             };
         }
 
@@ -114,6 +116,19 @@ namespace Peldenix.Tests
         protected static Label Celda(Grid grid, int fila, int columna)
         {
             return grid.Children.OfType<Label>().Last(l => Grid.GetRow(l) == fila && Grid.GetColumn(l) == columna);
+        }
+
+        // La fila de aciertos de la página principal
+        protected static string[] Aciertos(MainPage pagina)
+        {
+            return Enumerable.Range(0, 16).Select(i => Celda(Tabla(pagina, "GridAciertos"), 1, i).Text).ToArray();
+        }
+
+        protected static string[] SoloAciertos(params (int aciertos, int columnas)[] cuantas)
+        {
+            string[] esperados = Enumerable.Repeat("0", 16).ToArray();
+            foreach (var (aciertos, columnas) in cuantas) esperados[aciertos] = columnas.ToString();
+            return esperados;
         }
 
         protected static void PulsarEn(Grid grid, string classId)

@@ -24,18 +24,6 @@ namespace Peldenix.Tests
             return Control<Button>(grid, b => b.Text == texto);
         }
 
-        static string[] Aciertos(MainPage pagina)
-        {
-            return Enumerable.Range(0, 16).Select(i => Celda(Tabla(pagina, "GridAciertos"), 1, i).Text).ToArray();
-        }
-
-        static string[] SoloAciertos(params (int aciertos, int columnas)[] cuantas)
-        {
-            string[] esperados = Enumerable.Repeat("0", 16).ToArray();
-            foreach (var (aciertos, columnas) in cuantas) esperados[aciertos] = columnas.ToString();
-            return esperados;
-        }
-
         [Fact]
         public void SinDatosElMenuNoAbreMultipleNiColumnas()
         {
