@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms (not served here): a plain, headless object model with only the members that
-// Peldenix calls, and the few that a host calls (Layout, Button.SendClicked, Entry.SendCompleted, ModalStack).
+// Peldenix calls, and the few that a host calls (Layout, Button.SendClicked, Navigation.ModalStack).
 // It draws nothing; animations end at once. Written from its callers, not from the maker's code.
 using System;
 using System.Collections.Generic;
@@ -234,8 +234,6 @@ namespace Xamarin.Forms
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler Completed;
-
-        public void SendCompleted() { Completed?.Invoke(this, EventArgs.Empty); }
     }
 
     public class Picker : View
@@ -309,9 +307,6 @@ namespace Xamarin.Forms
 
     public class Style
     {
-        public Style() { }
-        public Style(Type targetType) { TargetType = targetType; }
-
         public Type TargetType { get; set; }
         public IList<Setter> Setters { get; } = new List<Setter>();
     }
@@ -355,17 +350,7 @@ namespace Xamarin.Forms
         public string NewTextValue { get; }
     }
 
-    public class FocusEventArgs : EventArgs
-    {
-        public FocusEventArgs(VisualElement visualElement, bool isFocused)
-        {
-            VisualElement = visualElement;
-            IsFocused = isFocused;
-        }
-
-        public VisualElement VisualElement { get; }
-        public bool IsFocused { get; }
-    }
+    public class FocusEventArgs : EventArgs { }
 
     public static class Device
     {
@@ -427,16 +412,7 @@ namespace Xamarin.Forms
 
     public struct Thickness
     {
-        public Thickness(double uniformSize) : this(uniformSize, uniformSize, uniformSize, uniformSize) { }
-        public Thickness(double horizontalSize, double verticalSize) : this(horizontalSize, verticalSize, horizontalSize, verticalSize) { }
-
-        public Thickness(double left, double top, double right, double bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
+        public Thickness(double uniformSize) { Left = Top = Right = Bottom = uniformSize; }
 
         public double Left { get; }
         public double Top { get; }

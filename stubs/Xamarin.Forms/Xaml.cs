@@ -15,9 +15,7 @@ namespace Xamarin.Forms.Xaml
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly)]
     public class XamlCompilationAttribute : Attribute
     {
-        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { XamlCompilationOptions = xamlCompilationOptions; }
-
-        public XamlCompilationOptions XamlCompilationOptions { get; }
+        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
     }
 
     public static class Extensions
@@ -141,11 +139,6 @@ namespace Xamarin.Forms.Xaml
                 if (tipo.IsPrimitive) return Convert.ChangeType(texto, tipo, CultureInfo.InvariantCulture);
                 if (tipo == typeof(Type)) return Tipo(XName.Get(texto, NsForms));
                 if (tipo == typeof(ImageSource)) return (ImageSource)texto;
-                if (tipo == typeof(Thickness))
-                {
-                    double[] n = texto.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                    return n.Length == 1 ? new Thickness(n[0]) : n.Length == 2 ? new Thickness(n[0], n[1]) : new Thickness(n[0], n[1], n[2], n[3]);
-                }
                 if (tipo == typeof(GridLength))
                 {
                     if (texto == "Auto") return GridLength.Auto;
@@ -153,7 +146,7 @@ namespace Xamarin.Forms.Xaml
                     return new GridLength(texto == "*" ? 1 : double.Parse(texto.TrimEnd('*'), CultureInfo.InvariantCulture), GridUnitType.Star);
                 }
 
-                // Valores con nombre (Color.DarkRed, LayoutOptions.Center, Keyboard.Numeric) o un color en hexadecimal
+                // Valores con nombre (Color.DarkRed) o un color en hexadecimal
                 MemberInfo miembro = tipo.GetMember(texto, BindingFlags.Public | BindingFlags.Static).FirstOrDefault();
                 if (miembro is FieldInfo campo) return campo.GetValue(null);
                 if (miembro is PropertyInfo estatica) return estatica.GetValue(null);
