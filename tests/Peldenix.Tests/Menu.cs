@@ -111,6 +111,8 @@ namespace Peldenix.Tests
             PulsarEn(grid, "2");
             mas.SendClicked();
             Assert.Equal("numColumnas: 2", Control<Label>(grid, l => Grid.GetRow(l) == 18 && Grid.GetColumn(l) == 1).Text);
+            Control<Button>(grid, b => Grid.GetRow(b) == 18 && Grid.GetColumn(b) == 7).SendClicked();   // flecha izquierda
+            Assert.Equal(new[] { "1", "2" }, new[] { Celda(grid, 2, 7).Text, Celda(grid, 2, 8).Text });
             Boton(grid, "Tomar").SendClicked();
             Assert.Empty(pagina.Navigation.ModalStack);
             Assert.Equal(SoloAciertos((9, 1), (10, 1)), Aciertos(pagina));

@@ -151,5 +151,26 @@ namespace Peldenix.Tests
             Assert.Equal("7", Texto(general, 11 * 12 + 11));
             Assert.False(general.Children[246].IsVisible);
         }
+
+        [Fact]
+        public void CambiarResultadosDesdeEstimacionYRentabilidad()
+        {
+            MainPage pagina = ArrancarYDescargar();
+            Grid estimacion = Tabla(pagina, "GridTablaEstimacion");
+            Pulsar(pagina, "btnEstimacion");
+
+            PulsarEn(estimacion, "31");      // X en el 11: quedan dos columnas con 11 aciertos
+            Assert.Equal("Columna 1 de 2", Texto(estimacion, 13 * 12 + 9));
+            Assert.True(estimacion.Children[16 * 12 + 14 * 3].IsVisible);
+            PulsarEn(estimacion, "btnActualizar");
+            Assert.Equal("Columna 1 de 5", Texto(estimacion, 13 * 12 + 9));
+            Assert.False(estimacion.Children[16 * 12 + 14 * 3].IsVisible);
+
+            Grid rentabilidad = Tabla(pagina, "GridTablaRentabilidad");
+            Pulsar(pagina, "btnRentabilidad");
+            PulsarEn(rentabilidad, "101");   // vacía el partido 1
+            Assert.Equal("-", Texto(rentabilidad, 13 + 3));
+            Assert.Equal("264", Texto(rentabilidad, 13 + 10));
+        }
     }
 }
