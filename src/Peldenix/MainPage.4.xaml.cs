@@ -69,6 +69,13 @@ namespace Peldenix
             lblJorSimples.Text = "J" + datosGlobales.JornadaColumnasSimples;
         }
 
+        // Como los iconos de las tablas: sin datos descargados, lo dice en lblLogo
+        private bool DatosDescargados()
+        {
+            if (!datosGlobales.Cargados) lblLogo.Text = "DATOS NO DESCARGADOS";
+            return datosGlobales.Cargados;
+        }
+
         private void BtnMenu_Clicked(object sender, EventArgs e)
         {
             OcultarTodas();
@@ -82,14 +89,12 @@ namespace Peldenix
 
         private void BtnIntroMultiple_Clicked(object sender, EventArgs e)
         {
-            if (datosGlobales.Cargados) Navigation.PushModalAsync(new MultiplePage(datosGlobales, this));
-            else lblLogo.Text = "DATOS NO DESCARGADOS";
+            if (DatosDescargados()) Navigation.PushModalAsync(new MultiplePage(datosGlobales, this));
         }
 
         private void BtnIntroCols_Clicked(object sender, EventArgs e)
         {
-            if (datosGlobales.Cargados) Navigation.PushModalAsync(new IntroColums(datosGlobales, this));
-            else lblLogo.Text = "DATOS NO DESCARGADOS";
+            if (DatosDescargados()) Navigation.PushModalAsync(new IntroColums(datosGlobales, this));
         }
 
         private void BtnSettingsMenu_Clicked(object sender, EventArgs e)
@@ -110,55 +115,32 @@ namespace Peldenix
         // La múltiple guardada pasa a ser las columnas, como en el "Tomar" de MultiplePage
         private void BtnSelectMultiple_Clicked(object sender, EventArgs e)
         {
-            if (!datosGlobales.Cargados)
-            {
-                lblLogo.Text = "DATOS NO DESCARGADOS";
-                return;
-            }
+            if (!DatosDescargados()) return;
             datosGlobales.quinielaCombis = new QuinielaCombis(datosGlobales.multiple, datosGlobales);
-            TomarColumnas();
+            VaciarTablaHorarios();
+            Recalcular();
         }
 
         // Las columnas simples guardadas pasan a ser las columnas, como en el "Tomar" de IntroColums
         private void BtnSelectSimples_Clicked(object sender, EventArgs e)
         {
-            if (!datosGlobales.Cargados)
-            {
-                lblLogo.Text = "DATOS NO DESCARGADOS";
-                return;
-            }
+            if (!DatosDescargados()) return;
             if (datosGlobales.simples.Count == 0) return;
             datosGlobales.quinielaCombis.Columna = datosGlobales.simples;
-            TomarColumnas();
-        }
-
-        private void TomarColumnas()
-        {
-            datosGlobales.ordenColumnaEstimada = 0;
-            datosGlobales.ProcesarDatos();
             VaciarTablaHorarios();
-            aciertosRellenada = false;
-            RellenarAciertos();
+            Recalcular();
         }
 
         // Resultados parciales de cada una de las dos páginas de resultados
         private async void BtnActualizarParciales_Clicked(object sender, EventArgs e)
         {
-            if (!datosGlobales.Cargados)
-            {
-                lblLogo.Text = "DATOS NO DESCARGADOS";
-                return;
-            }
+            if (!DatosDescargados()) return;
             TomarParciales(await WebScraping.ResultadosProvisionales(datosGlobales, imgActualizarParciales));
         }
 
         private async void BtnActualizarParciales2_Clicked(object sender, EventArgs e)
         {
-            if (!datosGlobales.Cargados)
-            {
-                lblLogo.Text = "DATOS NO DESCARGADOS";
-                return;
-            }
+            if (!DatosDescargados()) return;
             TomarParciales(await WebScraping.ResultadosProvisionales2(datosGlobales, imgActualizarParciales2));
         }
 
@@ -182,9 +164,15 @@ namespace Peldenix
 
         private void CargarCombinacion(string combinacion)
         {
-            datosGlobales.ordenColumnaEstimada = 0;
             datosGlobales.CombinacionGanadora = combinacion;
             datosGlobales.CGaiCG();
+            Recalcular();
+        }
+
+        // Vuelve a contar los aciertos con las columnas y la combinación actuales, y refresca lo que se ve
+        private void Recalcular()
+        {
+            datosGlobales.ordenColumnaEstimada = 0;
             datosGlobales.ProcesarDatos();
             datosGlobales.ProcesarDatosE8();
             aciertosRellenada = false;
