@@ -57,12 +57,14 @@ namespace Peldenix
             datosGlobales.CargandoDatos = true;
             EsperarAsyncVoid(() => datosGlobales.GetAllData(lblLogo, imgAct, GridAciertos, lblInfoDebug, true, this, 0));
             VaciarTablaHorarios();
-            aciertosRellenada = false;
         }
 
         // GetAllData la llama con false al terminar; el código no dice para qué es el parámetro.
+        // Tras cada carga, la fila de aciertos muestra lo que se acaba de cargar.
         public void ActualizarJornadasBotones(bool b)
         {
+            aciertosRellenada = false;
+            RellenarAciertos();
             lblJorSeleccionada.Text = "Jornada " + datosGlobales.Jornada;
             lblJorPeldenix.Text = "J" + datosGlobales.JornadaPeldenix;
             lblJorMultiple.Text = "J" + datosGlobales.multiple.Jornada;
@@ -108,7 +110,6 @@ namespace Peldenix
             if (datosGlobales.CargandoDatos) return;
             datosGlobales.CargandoDatos = true;
             VaciarTablaHorarios();
-            aciertosRellenada = false;
             datosGlobales.GetAllData(lblLogo, imgAct, GridAciertos, lblInfoDebug, false, this, 0);
         }
 

@@ -82,10 +82,11 @@ namespace Peldenix.Tests
             pagina.FindByName<Button>(boton).SendClicked();
         }
 
+        // Como el anfitrión, que atiende las continuaciones en su hilo: vuelve cuando la carga (async void) ha terminado.
         protected static void Descargar(MainPage pagina, string boton)
         {
-            Pulsar(pagina, boton);
-            Esperar(() => !Datos(pagina).CargandoDatos);
+            Action pulsar = () => pagina.FindByName<Button>(boton).SendClicked();
+            typeof(MainPage).GetMethod("EsperarAsyncVoid", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { pulsar });
         }
 
         protected static void Esperar(Func<bool> condicion)

@@ -20,6 +20,11 @@ namespace Peldenix.Tests
                 Assert.Equal(esperados[i].ToString(), Celda(aciertos, 1, i).Text);
             }
             Assert.True(pagina.FindByName<Grid>("GridTablaMenu").IsVisible);
+
+            // Una segunda descarga deja los mismos aciertos en la fila
+            string[] primera = Aciertos(pagina);
+            Descargar(pagina, "btnDescargar");
+            Assert.Equal(primera, Aciertos(pagina));
         }
 
         [Fact]

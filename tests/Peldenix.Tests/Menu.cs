@@ -88,7 +88,6 @@ namespace Peldenix.Tests
             Pulsar(pagina, "btnSelectMultiple");
             Assert.Equal(SoloAciertos((4, 2), (5, 2)), Aciertos(pagina));
             Descargar(pagina, "btnSelectPeldenix");
-            Pulsar(pagina, "btnPorcentajes");
             Assert.Equal(SoloAciertos((4, 3), (5, 2), (7, 5), (8, 3), (10, 7)), Aciertos(pagina));
         }
 

@@ -193,8 +193,6 @@ namespace Peldenix
 
             datosGlobales.GetAllData(lblLogo, imgAct, GridAciertos, lblInfoDebug, true, this, 0);
 
-            RellenarAciertosTrasCarga();
-
             if (this.tablaEstimacionCreada) VaciarRegistroEstimaciones();
 
             OcultarTodas();
