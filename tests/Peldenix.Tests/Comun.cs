@@ -99,11 +99,6 @@ namespace Peldenix.Tests
             }
         }
 
-        protected static DatosGlobales Datos(MainPage pagina)
-        {
-            return (DatosGlobales)typeof(MainPage).GetField("datosGlobales", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pagina);
-        }
-
         protected static Grid Tabla(Element pagina, string nombre)
         {
             return pagina.FindByName<Grid>(nombre);
