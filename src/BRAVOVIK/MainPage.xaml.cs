@@ -315,7 +315,11 @@ namespace Peldenix
                     datosGlobales.CombinacionGanadora[15].ToString() != datosGlobales.CombinacionGanadoraReal[15].ToString()
                     ) //si se ha cambiado
                 {
-                    ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 3]).BackgroundColor = Color.Silver;
+                    ((Label)GridTablaEstimacion.Children[(i + 1) * 12 + 3]).BackgroundColor = Color.Silver;
+                }
+                else
+                {
+                    ((Label)GridTablaEstimacion.Children[(i + 1) * 12 + 3]).BackgroundColor = Color.Pink;
                 }
                 
 

@@ -487,6 +487,7 @@ namespace Xamarin.Forms
         public static readonly Color Gray = FromHex("#808080");
         public static readonly Color LightGray = FromHex("#D3D3D3");
         public static readonly Color Silver = FromHex("#C0C0C0");
+        public static readonly Color Pink = FromHex("#FFC0CB");
         public static readonly Color WhiteSmoke = FromHex("#F5F5F5");
         public static readonly Color Red = FromHex("#FF0000");
         public static readonly Color DarkRed = FromHex("#8B0000");

@@ -104,6 +104,24 @@ namespace Peldenix.Tests
         }
 
         [Fact]
+        public void VaciarElPlenoAlQuinceDesdeEstimacion()
+        {
+            Settings settings = SettingsLocales();
+            settings.UrlDatosJornada = Feeds + "/quinielista/jornada/10.xml";
+            MainPage pagina = ArrancarYDescargar(settings);
+            Grid estimacion = Tabla(pagina, "GridTablaEstimacion");
+            Pulsar(pagina, "btnEstimacion");
+            Assert.Equal("21", Texto(estimacion, 15 * 12 + 3));
+
+            PulsarEn(estimacion, "115");
+            Assert.Equal("--", Texto(estimacion, 15 * 12 + 3));
+            Assert.Equal(Color.Silver, estimacion.Children[15 * 12 + 3].BackgroundColor);
+            PulsarEn(estimacion, "btnActualizar");
+            Assert.Equal("21", Texto(estimacion, 15 * 12 + 3));
+            Assert.Equal(Color.Pink, estimacion.Children[15 * 12 + 3].BackgroundColor);
+        }
+
+        [Fact]
         public void TablaElige8YSusFlechas()
         {
             MainPage pagina = ArrancarYDescargar();
