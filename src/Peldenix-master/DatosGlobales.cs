@@ -114,7 +114,7 @@ namespace Peldenix
         public bool ParcialCargada { get => CombinacionGanadora == CombinacionGanadoraWS; set { } }
         public bool ParcialDisponible { get => CombinacionGanadoraWS != CombinacionGanadoraReal && CombinacionGanadoraWS != "----------------"; set { } }
 
-        public int PosJornada { get => (quinielista.Quiniela.Count > 2) ? Jornada - 1 : 0; set { } }
+        public int PosJornada { get => (quinielista.Quiniela.Count > 2) ? ((_Jornada > 0 || quinielaCombis != null) ? Jornada : quinielista.Quiniela.Count) - 1 : 0; set { } }
         public int NumColumnasMax { get => ColumnasMax.Count; set { } }
 
         public bool CoincideJornadaE8 { get => (_JornadaPeldenix == _JornadaPeldenixE8 && _TemporadaPeldenix == _TemporadaPeldenixE8); set { } }
@@ -211,7 +211,7 @@ namespace Peldenix
 
         public int TemporadaCargada
         {
-            get => (quinielaCombis != null) ? int.Parse(quinielaCombis.Temporada) : (quinielista != null) ? int.Parse(quinielista.Quiniela[PosJornada].Temporada) : 0;
+            get => (quinielaCombis != null) ? int.Parse(quinielaCombis.Temporada) : (quinielista != null) ? int.Parse(quinielista.Quiniela[PosJornada].Temporada.Substring(5,4)) : 0;
             set { }
         }
 
@@ -956,7 +956,7 @@ namespace Peldenix
             if (quinielaCombis == null)
             {
                 _JornadaActual = int.Parse(quinielista.Quiniela[PosJornada].Jornada);
-                _TemporadaActual = int.Parse(quinielista.Quiniela[PosJornada].Temporada);
+                _TemporadaActual = int.Parse(quinielista.Quiniela[PosJornada].Temporada.Substring(5,4));
             }
         }
         public async Task Descargar3_Porcentajes_BetFair(Label l)

@@ -60,11 +60,11 @@ namespace Peldenix
         }
 
         // GetAllData la llama con false al terminar; el código no dice para qué es el parámetro.
-        // Tras cada carga, la fila de aciertos muestra lo que se acaba de cargar.
+        // Tras cada carga con columnas, la fila de aciertos muestra lo que se acaba de cargar.
         public void ActualizarJornadasBotones(bool b)
         {
             aciertosRellenada = false;
-            RellenarAciertos();
+            if (datosGlobales.Cargados) RellenarAciertos();
             lblJorSeleccionada.Text = "Jornada " + datosGlobales.Jornada;
             lblJorPeldenix.Text = "J" + datosGlobales.JornadaPeldenix;
             lblJorMultiple.Text = "J" + datosGlobales.multiple.Jornada;

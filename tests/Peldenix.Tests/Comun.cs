@@ -60,6 +60,15 @@ namespace Peldenix.Tests
             };
         }
 
+        // Un archivo más para el servidor de feeds, hecho a partir de uno de stubs/feeds; devuelve su dirección.
+        protected static string Variante(string original, string ruta, Func<string, string> cambio)
+        {
+            string feeds = Path.Combine(AppContext.BaseDirectory, "feeds");
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(feeds, ruta)));
+            File.WriteAllText(Path.Combine(feeds, ruta), cambio(File.ReadAllText(Path.Combine(feeds, original))));
+            return Feeds + "/" + ruta;
+        }
+
         protected static MainPage Arrancar(Settings settings = null)
         {
             if (settings != null) new DataAccess_Settings().SaveSettings(settings);

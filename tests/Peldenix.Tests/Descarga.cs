@@ -1,3 +1,4 @@
+using System.Linq;
 using Xamarin.Forms;
 using Xunit;
 
@@ -25,6 +26,27 @@ namespace Peldenix.Tests
             string[] primera = Aciertos(pagina);
             Descargar(pagina, "btnDescargar");
             Assert.Equal(primera, Aciertos(pagina));
+        }
+
+        // Sin columnas jugadas ni jornada elegida: la jornada del feed de resultados, o la última de la temporada
+        [Theory]
+        [InlineData("quinielista/jornada/9.xml")]
+        [InlineData("quinielista/temporada.xml")]
+        public void SinColumnasJugadasCargaLaJornada(string resultados)
+        {
+            Variante("quinielista/jornada/9.xml", "quinielista/temporada.xml", xml =>
+            {
+                int inicio = xml.IndexOf("<quiniela "), fin = xml.IndexOf("</quinielista>");
+                string quiniela = xml.Substring(inicio, fin - inicio);
+                return xml.Substring(0, inicio) + string.Concat(Enumerable.Range(1, 8).Select(j => quiniela.Replace("jornada=\"9\"", "jornada=\"" + j + "\""))) + xml.Substring(inicio);
+            });
+            Settings settings = SettingsLocales();
+            settings.UrlColumnasJugadas = Feeds + "/columnas/ninguna.xml";
+            settings.UrlDatosJornada = Feeds + "/" + resultados;
+
+            MainPage pagina = ArrancarYDescargar(settings);
+
+            Assert.StartsWith("J9 Cargada Sin Cols. Jugadas ", pagina.FindByName<Label>("lblLogo").Text);
         }
 
         [Fact]
