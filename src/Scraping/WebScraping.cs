@@ -242,14 +242,14 @@ namespace Peldenix
                                 }
                                 else
                                 {
-                                    resDefinitivos = resDefinitivos + "-";
+                                    resDefinitivos = resDefinitivos + "--";
                                     resEnJuego = resEnJuego + MarcadorP15ToSigno(txt2);
                                 }
                             }
                             else
                             {
-                                resDefinitivos = resDefinitivos + "-";
-                                resEnJuego = resEnJuego + "-";
+                                resDefinitivos = resDefinitivos + "--";
+                                resEnJuego = resEnJuego + "--";
                             }
                         }
                     }
@@ -359,7 +359,7 @@ namespace Peldenix
                                     }
                                     else
                                     {
-                                        resDefinitivos = resDefinitivos + "-";
+                                        resDefinitivos = resDefinitivos + "--";
                                         resEnJuego = resEnJuego + MarcadorP15ToSigno(txt2);
                                     }
                                 }
@@ -374,8 +374,8 @@ namespace Peldenix
                 }
                 else
                 {
-                    resParciales.CombGanadoraParcial = "----------------";
-                    resParciales.CombGanadoraDefinitivos = "----------------";
+                    resEnJuego = "----------------";
+                    resDefinitivos = "----------------";
                     Console.WriteLine("No hay datos");
                 }
 

@@ -27,6 +27,23 @@ namespace Peldenix.Tests
             Pulsar(pagina, "btnPorcentajes");
             Grid general = Tabla(pagina, "GridTablaGeneral");
             Assert.Equal(new[] { "21", "00", "-" }, new[] { Texto(general, 11 * 12 + 3), Texto(general, 12 * 12 + 3), Texto(general, 13 * 12 + 3) });
+
+            // La misma página leída a una cadena: el pleno al 15 sin marcador ocupa sus dos casillas
+            WebScraping.url = Feeds + "/parciales/quiniela15/9.html";
+            Assert.Equal("1X211X211X1X----", WebScraping.ResultadosProvisionalesStr(null).Result);
+        }
+
+        [Fact]
+        public void PrimeraPaginaConElPlenoAlQuinceEnJuego()
+        {
+            string url = Variante("parciales/quiniela15/9.html", "parciales/pleno/9.html", html => html.Replace("<span>21:00</span></td><td><span></span>", "<span>1 - 0</span></td><td><span>80'</span>"));
+            Settings settings = SettingsLocales();
+            settings.UrlResultadosParciales = url.Replace("9.html", "{0}.html");
+            MainPage pagina = ArrancarYDescargar(settings);
+
+            Assert.Equal("1X211X211X1X--10", LeerParciales(pagina, "btnActualizarParciales"));
+            // Los definitivos dejan el pleno, aún sin terminar, en dos guiones
+            Assert.Equal("1X211X211X-X----", WebScraping.ResultadosProvisionales(null, 9, settings.UrlResultadosParciales).Result.CombGanadoraDefinitivos);
         }
 
         [Fact]
@@ -60,11 +77,14 @@ namespace Peldenix.Tests
             Assert.True(pagina.FindByName<Image>("imgAltDefi").IsVisible);
         }
 
-        [Fact]
-        public void PaginaSinTablaDeResultadosNoCambiaLaCombinacion()
+        [Theory]
+        [InlineData("/parciales/ninguna/{0}.html")]
+        [InlineData("/parciales/sinfilas/{0}.html")]
+        public void PaginaSinTablaDeResultadosNoCambiaLaCombinacion(string pagina1)
         {
+            Variante("parciales/quiniela15/9.html", "parciales/sinfilas/9.html", html => html.Replace("class=\"results\"", "class=\"otra\""));
             Settings settings = SettingsLocales();
-            settings.UrlResultadosParciales = Feeds + "/parciales/ninguna/{0}.html";
+            settings.UrlResultadosParciales = Feeds + pagina1;
             MainPage pagina = ArrancarYDescargar(settings);
 
             Assert.Equal("----------------", LeerParciales(pagina, "btnActualizarParciales"));
