@@ -150,6 +150,14 @@ namespace Peldenix.Tests
             pagina = Arrancar();
             Descargar(pagina, "btnDescargar");
             Assert.StartsWith("J9 Cargada ", pagina.FindByName<Label>("lblLogo").Text);
+
+            // Los ajustes se abren con esas direcciones, y un OK sin tocar nada las conserva
+            grid = Abrir<SettingsPage>(pagina, "btnSettingsMenu").FindByName<Grid>("GridSettings");
+            Assert.Equal(Feeds + "/porcentajes/bf/{1}/{0}.xml", Campo("Url Porcentaje BF").Text);
+            Boton(grid, "OK").SendClicked();
+            pagina = Arrancar();
+            Descargar(pagina, "btnDescargar");
+            Assert.StartsWith("J9 Cargada ", pagina.FindByName<Label>("lblLogo").Text);
         }
     }
 }

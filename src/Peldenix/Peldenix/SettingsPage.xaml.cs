@@ -154,7 +154,7 @@ namespace Peldenix
         {
             if (pickerUrlColumnasJugadas.SelectedIndex == -1)
             {
-                settings.UrlColumnasJugadas = Settings.DiccionarioNameToUrlColsJugs()[pickerUrlColumnasJugadas.Items[0]];
+                settings.UrlColumnasJugadas ??= Settings.DiccionarioNameToUrlColsJugs()[pickerUrlColumnasJugadas.Items[0]];
             }
             else
             {
@@ -175,7 +175,7 @@ namespace Peldenix
         {
             if (pickerUrlPorcentajeBF.SelectedIndex == -1)
             {
-                settings.UrlPorcentajeBF = Settings.DiccionarioNameToUrlPorcentajeBF()[pickerUrlPorcentajeBF.Items[0]];
+                settings.UrlPorcentajeBF ??= Settings.DiccionarioNameToUrlPorcentajeBF()[pickerUrlPorcentajeBF.Items[0]];
             }
             else
             {
@@ -197,7 +197,7 @@ namespace Peldenix
         {
             if (pickerUrlPorcentajeLAE.SelectedIndex == -1)
             {
-                settings.UrlPorcentajeLAE = Settings.DiccionarioNameToUrlPorcentajeLAE()[pickerUrlPorcentajeLAE.Items[0]];
+                settings.UrlPorcentajeLAE ??= Settings.DiccionarioNameToUrlPorcentajeLAE()[pickerUrlPorcentajeLAE.Items[0]];
             }
             else
             {
