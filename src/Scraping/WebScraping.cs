@@ -413,9 +413,9 @@ namespace Peldenix
             var resParciales = new ResultadosParciales();//Resultado de los combinaciones ganadoras
 
             var web = new HtmlWeb();
-            var htmlDoc = await web.LoadFromWebAsync(url);
             try
             {
+                var htmlDoc = await web.LoadFromWebAsync(url);
                 var marcolQuiniela = htmlDoc.DocumentNode.SelectSingleNode("//table[@class='matchTable quiniela core_noZebra borderedRows core_spaceBzero core_thin trans1 core_full core_dotted']/tbody");
 
 

@@ -11,6 +11,7 @@ namespace Peldenix.Tests
         static string LeerParciales(MainPage pagina, string boton)
         {
             Label leido = pagina.FindByName<Label>("lWebScraping");
+            leido.Text = "";
             Pulsar(pagina, boton);
             Esperar(() => leido.Text != "");
             return leido.Text;
@@ -85,12 +86,17 @@ namespace Peldenix.Tests
             Variante("parciales/quiniela15/9.html", "parciales/sinfilas/9.html", html => html.Replace("class=\"results\"", "class=\"otra\""));
             Settings settings = SettingsLocales();
             settings.UrlResultadosParciales = Feeds + pagina1;
+            settings.UrlResultadosParciales2 = "http://127.0.0.1:1/{0}-{1}/jornada-{2}.html";   // nadie escucha
             MainPage pagina = ArrancarYDescargar(settings);
 
             Assert.Equal("----------------", LeerParciales(pagina, "btnActualizarParciales"));
             Assert.Equal(Definitivos, Aciertos(pagina));
             Assert.False(pagina.FindByName<Image>("imgAltProv").IsVisible);
             Assert.False(pagina.FindByName<Image>("imgAltDefi").IsVisible);
+
+            // La segunda página, si no se alcanza, tampoco
+            Assert.Equal("----------------", LeerParciales(pagina, "btnActualizarParciales2"));
+            Assert.Equal(Definitivos, Aciertos(pagina));
         }
     }
 }
