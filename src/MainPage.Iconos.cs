@@ -42,7 +42,7 @@ namespace Peldenix
                         ((Label)GridTablaGeneral.Children[4 + j]).Text = (columnaEscrutada + j + 1).ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).Text = ch.ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).BackgroundColor
-                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], LONG_NOMBRES);
+                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], 10);
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).TextColor = Color.Black;
                     }
                 return;
@@ -283,7 +283,7 @@ namespace Peldenix
             ///       para quitar y poner la cruz predicha
 
             for (int i = 1; i < 15; i++)
-                for (int j = 7; j < LONG_NOMBRES; j++)
+                for (int j = 7; j < 10; j++)
                 {
                     Button b = new Button { ClassId = ((i - 1) * 3 + j - 7) + "", BackgroundColor = Color.Transparent };
                     b.Clicked += (object o, EventArgs e) =>
@@ -388,7 +388,7 @@ namespace Peldenix
                         ((Label)GridTablaGeneral.Children[4 + j]).Text = (columnaEscrutada + j + 1).ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).Text = ch.ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).BackgroundColor
-                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], LONG_NOMBRES);
+                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], 10);
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).TextColor = Color.Black;
                     }
             };
@@ -435,7 +435,7 @@ namespace Peldenix
                         ((Label)GridTablaGeneral.Children[4 + j]).Text = (columnaEscrutada + j + 1).ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).Text = ch.ToString();
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).BackgroundColor
-                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], LONG_NOMBRES);
+                            = Colores.Elige8Aci(ch, datosGlobales.CombinacionGanadora[k], 10);
                         ((Label)GridTablaGeneral.Children[12 * (k + 1) + 4 + j]).TextColor = Color.Black;
                     }
             };

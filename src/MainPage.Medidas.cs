@@ -12,9 +12,9 @@ namespace Peldenix
             {
                 ((Label)GridTablaEstimacion.Children[(8 + datosGlobales.ordenColumnaEstimada) * 12 + 9]).Text = texto;
             }
-            else if (datosGlobales.ordenColumnaEstimada < LONG_NOMBRES)
+            else if (datosGlobales.ordenColumnaEstimada < 10)
             {
-                ((Label)GridTablaEstimacion.Children[(8 + datosGlobales.ordenColumnaEstimada - 5) * 12 + LONG_NOMBRES]).Text = texto;
+                ((Label)GridTablaEstimacion.Children[(8 + datosGlobales.ordenColumnaEstimada - 5) * 12 + 10]).Text = texto;
             }
         }
 

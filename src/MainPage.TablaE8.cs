@@ -26,7 +26,7 @@ namespace Peldenix
             ((Label)GridTablaE8.Children[7]).Text = "1";
             ((Label)GridTablaE8.Children[8]).Text = "X";
             ((Label)GridTablaE8.Children[9]).Text = "2";
-            ((Label)GridTablaE8.Children[LONG_NOMBRES]).Text = "Ac";
+            ((Label)GridTablaE8.Children[10]).Text = "Ac";
             ((Label)GridTablaE8.Children[11]).Text = "COLs";
             ((Label)GridTablaE8.Children[12]).Text = "CCF";
             ((Label)GridTablaE8.Children[13]).Text = "-";
@@ -84,8 +84,8 @@ namespace Peldenix
                 ((Label)GridTablaE8.Children[(i + 1) * 14 + 9]).BackgroundColor = Colores.ColumnasMaxAc(resultado, resultadoReal, 2, valor);
 
                 // Aciertos sin fallos
-                ((Label)GridTablaE8.Children[(i + 1) * 14 + LONG_NOMBRES]).Text = i + "";
-                ((Label)GridTablaE8.Children[(i + 1) * 14 + LONG_NOMBRES]).BackgroundColor = i <= datosGlobales.PartidosJugados ? Color.White : Color.FromHex("#255192");
+                ((Label)GridTablaE8.Children[(i + 1) * 14 + 10]).Text = i + "";
+                ((Label)GridTablaE8.Children[(i + 1) * 14 + 10]).BackgroundColor = i <= datosGlobales.PartidosJugados ? Color.White : Color.FromHex("#255192");
                 ((Label)GridTablaE8.Children[(i + 1) * 14 + 11]).Text = i > 8 ? "-" : datosGlobales.AciertosE8[i] + "";
                 ((Label)GridTablaE8.Children[(i + 1) * 14 + 11]).BackgroundColor = Colores.AciertosSinFallos(i, datosGlobales.AciertosE8[i], datosGlobales.PartidosJugados);
                 ((Label)GridTablaE8.Children[(i + 1) * 14 + 12]).Text = i > 7 ? "-" : datosGlobales.AciertosConFallosE8[i] + "";
@@ -114,8 +114,8 @@ namespace Peldenix
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 7]).Text = "";
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 8]).Text = "";
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 9]).Text = "";
-            ((Label)GridTablaE8.Children[(ii + 1) * 14 + LONG_NOMBRES]).Text = ii + "";
-            ((Label)GridTablaE8.Children[(ii + 1) * 14 + LONG_NOMBRES]).BackgroundColor = ii <= datosGlobales.PartidosJugados ? Color.White : Color.FromHex("#255192");
+            ((Label)GridTablaE8.Children[(ii + 1) * 14 + 10]).Text = ii + "";
+            ((Label)GridTablaE8.Children[(ii + 1) * 14 + 10]).BackgroundColor = ii <= datosGlobales.PartidosJugados ? Color.White : Color.FromHex("#255192");
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 11]).Text = "-";
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 11]).BackgroundColor = ii <= datosGlobales.PartidosJugados ? Color.White : Color.FromHex("#255192");
             ((Label)GridTablaE8.Children[(ii + 1) * 14 + 12]).Text = "-";

@@ -156,7 +156,7 @@ namespace Peldenix
                 Source = "flechaderecha",
                 Margin = 6
             };
-            GridTablaEstimacion.Children.Add(imagenDerecha, LONG_NOMBRES, 14);
+            GridTablaEstimacion.Children.Add(imagenDerecha, 10, 14);
             Grid.SetRowSpan(imagenDerecha, 2);
             Button botonDerecha = new Button()
             {
@@ -170,7 +170,7 @@ namespace Peldenix
                 RellenarTablaEstimacion_2();
                 ((Label)GridTablaEstimacion.Children[13 * 12 + 9]).Text = datosGlobales.textoColumnaEstimada();
             };
-            GridTablaEstimacion.Children.Add(botonDerecha, LONG_NOMBRES, 14);
+            GridTablaEstimacion.Children.Add(botonDerecha, 10, 14);
             Grid.SetRowSpan(botonDerecha, 2);
 
             ((Label)GridTablaEstimacion.Children[13 * 12 + 9]).HorizontalTextAlignment = TextAlignment.Center;
@@ -331,16 +331,16 @@ namespace Peldenix
                 /// PREMIOS Y TOTAL /// los calcula siempre
                 for (int j = 0; j < 6; j++)
                 {
-                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 7]).Text = (j + LONG_NOMBRES).ToString();
-                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 8]).Text = datosGlobales.AciertosColEstimada[j + LONG_NOMBRES].ToString();
+                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 7]).Text = (j + 10).ToString();
+                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 8]).Text = datosGlobales.AciertosColEstimada[j + 10].ToString();
                     ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 9]).Text = aEuros(datosGlobales.PremiosEstimadosCent[j]);
-                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + LONG_NOMBRES]).Text = aEuros(datosGlobales.AciertosColEstimada[j + LONG_NOMBRES] * datosGlobales.PremiosEstimadosCent[j]);
-                    totalEstimado += datosGlobales.AciertosColEstimada[j + LONG_NOMBRES] * datosGlobales.PremiosEstimadosCent[j];
+                    ((Label)GridTablaEstimacion.Children[(j + 1) * 12 + 10]).Text = aEuros(datosGlobales.AciertosColEstimada[j + 10] * datosGlobales.PremiosEstimadosCent[j]);
+                    totalEstimado += datosGlobales.AciertosColEstimada[j + 10] * datosGlobales.PremiosEstimadosCent[j];
                 }
                 ((Label)GridTablaEstimacion.Children[7 * 12 + 7]).Text = "TOT";
                 ((Label)GridTablaEstimacion.Children[7 * 12 + 8]).Text = "--";
                 ((Label)GridTablaEstimacion.Children[7 * 12 + 9]).Text = "--";
-                ((Label)GridTablaEstimacion.Children[7 * 12 + LONG_NOMBRES]).Text = aEuros(totalEstimado);
+                ((Label)GridTablaEstimacion.Children[7 * 12 + 10]).Text = aEuros(totalEstimado);
 
                 RegistrarEstimacion(aEuros(totalEstimado));
                 

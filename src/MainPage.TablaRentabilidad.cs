@@ -142,8 +142,8 @@ namespace Peldenix
 
             for (j = 0; j < 14; j++)
             {
-                sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, 10).Trim();
-                sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, 10).Trim();
+                sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, LONG_NOMBRES).Trim();
+                sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
                 char ch = datosGlobales.CombinacionGanadora[j];
                 k = ResToInt(datosGlobales.CombinacionGanadora[j]);
 
@@ -200,8 +200,8 @@ namespace Peldenix
             } // finJ
 
             j = 14;
-            sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, 10).Trim();
-            sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, 10).Trim();
+            sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, LONG_NOMBRES).Trim();
+            sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
             char ch2 = datosGlobales.CombinacionGanadora[j];
             k = ResToInt(datosGlobales.CombinacionGanadora[j]);
 

@@ -64,7 +64,7 @@ namespace Peldenix
 
             ((Label)(GridTablaSemaforo.Children[4])).Text = datosGlobales.ProbabilidadLAE.ToString("N2");
             ((Label)(GridTablaSemaforo.Children[7])).Text = datosGlobales.ProbabilidadBF.ToString("N2");
-            ((Label)(GridTablaSemaforo.Children[LONG_NOMBRES])).Text = datosGlobales.RentabilidadSignos.ToString("N2") + "%";
+            ((Label)(GridTablaSemaforo.Children[10])).Text = datosGlobales.RentabilidadSignos.ToString("N2") + "%";
             ((Label)(GridTablaSemaforo.Children[13])).Text = rentabilidad_estimada.ToString("N2") + "%";
             ((Label)(GridTablaSemaforo.Children[16])).Text = rentabilidad_obtenida.ToString("N2") + "%";
 

@@ -105,7 +105,7 @@ public partial class MainPage : ContentPage
         ((Label)GridTablaGeneral.Children[8]).Text = "X";       // % de Ss apostados Cols MaxAciertos
         ((Label)GridTablaGeneral.Children[9]).Text = "2";       // % de Ss apostados Cols MaxAciertos
 
-        ((Label)GridTablaGeneral.Children[LONG_NOMBRES]).Text = "Ac";      // Aciertos
+        ((Label)GridTablaGeneral.Children[10]).Text = "Ac";      // Aciertos
 
         ((Label)GridTablaGeneral.Children[11]).Text = "COLs";   // Aciertos
 
@@ -167,8 +167,8 @@ public partial class MainPage : ContentPage
             ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 9]).Text = valorCasilla.ToString();
             ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 9]).BackgroundColor = Colores.ColumnasMaxAc(signoCombinacionGanadora, signoCombinacionGanadoraReal, 2, valorCasilla);
 
-            ((Label)GridTablaGeneral.Children[(i + 1) * 12 + LONG_NOMBRES]).Text = i.ToString();
-            ((Label)GridTablaGeneral.Children[(i + 1) * 12 + LONG_NOMBRES]).BackgroundColor = i <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
+            ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 10]).Text = i.ToString();
+            ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 10]).BackgroundColor = i <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
             ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 11]).Text = this.datosGlobales.Aciertos[i].ToString();
             ((Label)GridTablaGeneral.Children[(i + 1) * 12 + 11]).BackgroundColor = i <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
         }
@@ -203,20 +203,20 @@ public partial class MainPage : ContentPage
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 8]).Text = string.Empty;    // % de Ss apostados en Cols Máx Aciertos
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 9]).Text = string.Empty;    // % de Ss apostados en Cols Máx Aciertos
 
-        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + LONG_NOMBRES]).Text = iPartido.ToString();
-        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + LONG_NOMBRES]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
+        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 10]).Text = iPartido.ToString();
+        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 10]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 11]).Text = this.datosGlobales.Aciertos[iPartido].ToString();
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 11]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
 
         // Total aciertos
         iPartido = 15;
-        for (int i = 0; i < LONG_NOMBRES; i++)
+        for (int i = 0; i < 10; i++)
         {
             ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + i]).Text = string.Empty;    // %porcentaje de cada signo apostado y el resultado
         }
 
-        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + LONG_NOMBRES]).Text = iPartido.ToString();
-        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + LONG_NOMBRES]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
+        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 10]).Text = iPartido.ToString();
+        ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 10]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 11]).Text = this.datosGlobales.Aciertos[iPartido].ToString();
         ((Label)GridTablaGeneral.Children[(iPartido + 1) * 12 + 11]).BackgroundColor = iPartido <= this.datosGlobales.PartidosJugados ? Color.White : Color.Gray;
 

@@ -193,7 +193,7 @@ namespace Peldenix
             foreach(var partido in datosGlobales.quinielaCombis.Horario.Partido)
             {
                 diaReducido = partido.Dia; // evitamos errores si franjas es mayor que 10
-                if(franjas > LONG_NOMBRES) diaReducido = diaReducido.Substring(0,2);
+                if(franjas > 10) diaReducido = diaReducido.Substring(0,2);
                 ((Label)GridTablaHorarios.Children[3 + int.Parse(partido.Orden)]).Text =  diaReducido;
                 ((Label)GridTablaHorarios.Children[int.Parse(partido.Num) * columnasXFila + 3 + int.Parse(partido.Orden)]).Text = Horario.formatoHora(partido.Hora, franjas);
                 // Control de ordenamiento por hora

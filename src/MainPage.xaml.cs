@@ -8,7 +8,7 @@ namespace Peldenix
 {
     public partial class MainPage : ContentPage
     {
-        const int LONG_NOMBRES = 10;    // largo de los nombres de equipo, y también índice de columna en las tablas
+        const int LONG_NOMBRES = 10;    // largo de los nombres de equipo en las tablas
 
         DatosGlobales datosGlobales = new DatosGlobales();
 
