@@ -1020,11 +1020,11 @@ namespace Peldenix
             Uri requestUri = new Uri(sUrl);
             HttpClient httpClient = new HttpClient();
 
-            string PorcBetFairXML_LAE = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
+            string PorcLAEXML_LAE = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
 
             var serializer = new XmlSerializer(typeof(PorcentajeXML));
 
-            using (XmlReader reader = LectorXmlSeguro(PorcBetFairXML_LAE))
+            using (XmlReader reader = LectorXmlSeguro(PorcLAEXML_LAE))
             {
                 PorcentajesLAExml = (PorcentajeXML)serializer.Deserialize(reader);
             };
@@ -1244,50 +1244,50 @@ namespace Peldenix
         public void RellenarPremiosConseguidos(Grid GridAciertos, int maxAci, int porJugar)
         {
             if (maxAci < 10) return;
-            Image position11 = new Image
+            Image imgDecenas = new Image
             {
                 Source = "numR1.png"
             };
-            Image position12 = new Image
+            Image imgUnidades = new Image
             {
                 Source = "numR" + (maxAci - 10).ToString() + ".png"
             };
 
-            GridAciertos.Children.Add(position11, 14, 0);
-            position11.TranslationY = -(4 + GridAciertos.Height / 2);
+            GridAciertos.Children.Add(imgDecenas, 14, 0);
+            imgDecenas.TranslationY = -(4 + GridAciertos.Height / 2);
 
-            GridAciertos.Children.Add(position12, 15, 0);
-            position12.TranslationY = -(4 + GridAciertos.Height / 2);
+            GridAciertos.Children.Add(imgUnidades, 15, 0);
+            imgUnidades.TranslationY = -(4 + GridAciertos.Height / 2);
 
             // Dibujar Restantes
             if (porJugar > 0)
             {
                 for (int i = 0; i < porJugar; i++)
                 {
-                    Image position24 = new Image
+                    Image imgPorJugar = new Image
                     {
                         Source = "anadir.png",
                     };
-                    GridAciertos.Children.Add(position24, 13 - i, 0);
-                    position24.TranslationY = -(4 + GridAciertos.Height / 2);
-                    position24.TranslationX = i * position24.Width / 2 + position24.Width / 4;
-                    position24.Scale = 0.6;
+                    GridAciertos.Children.Add(imgPorJugar, 13 - i, 0);
+                    imgPorJugar.TranslationY = -(4 + GridAciertos.Height / 2);
+                    imgPorJugar.TranslationX = i * imgPorJugar.Width / 2 + imgPorJugar.Width / 4;
+                    imgPorJugar.Scale = 0.6;
                 }
             }
 
             if (AciertosE8[8]>0)
             {
-                Image position25 = new Image
+                Image imgOcho = new Image
                 {
                     Source = "ocho.png",
                 };
                 if (porJugar > 0) 
-                    GridAciertos.Children.Add(position25, 0, 0);
+                    GridAciertos.Children.Add(imgOcho, 0, 0);
                 else
-                    GridAciertos.Children.Add(position25, 13, 0);
-                position25.TranslationY = -(4 + GridAciertos.Height / 2);
-                position25.BackgroundColor = Color.FromRgb(0, 113, 178); // Peldenix
-                position25.Scale = 1;
+                    GridAciertos.Children.Add(imgOcho, 13, 0);
+                imgOcho.TranslationY = -(4 + GridAciertos.Height / 2);
+                imgOcho.BackgroundColor = Color.FromRgb(0, 113, 178); // Peldenix
+                imgOcho.Scale = 1;
             }
 
 
@@ -1371,11 +1371,11 @@ namespace Peldenix
                     margen = posicion + 13.5625;
                 }
             }
-            Image position11 = new Image
+            Image imgEstado = new Image
             {
                 Source = imagen
             };
-            Image position12 = new Image
+            Image imgFlecha = new Image
             {
                 Source = "partidoFlecha3.png"
             };
@@ -1428,39 +1428,39 @@ namespace Peldenix
                 else
                     if (posicion4 < -14) posicion4 = -14;
 
-                var position111 = new Image
+                var imgPartido = new Image
                 {
                     Source = imagen
                 };
 
 
-                GridAciertos.Children.Add(position111, 8, 2);
-                position111.TranslationX = posicion4 * position111.Width / 1.75;
-                position111.Scale = 1.2;
-                position111.Opacity = 0.5;
+                GridAciertos.Children.Add(imgPartido, 8, 2);
+                imgPartido.TranslationX = posicion4 * imgPartido.Width / 1.75;
+                imgPartido.Scale = 1.2;
+                imgPartido.Opacity = 0.5;
 
             }
 
             // Corregir "margen" si está fuera del límite
             if (margen > 12.25) margen = 12.25;
             if (margen < -14) margen = -14;
-            GridAciertos.Children.Add(position11, 8, 2);
-            position11.TranslationX = margen * position11.Width / 1.75;
-            position11.Scale = 1.42;
+            GridAciertos.Children.Add(imgEstado, 8, 2);
+            imgEstado.TranslationX = margen * imgEstado.Width / 1.75;
+            imgEstado.Scale = 1.42;
 
-            GridAciertos.Children.Add(position12, 8, 2);
-            position12.TranslationX = -8*position12.Width / 10-posicion2 * position12.Width / 1.75;
-            position12.Scale = 1;
+            GridAciertos.Children.Add(imgFlecha, 8, 2);
+            imgFlecha.TranslationX = -8*imgFlecha.Width / 10-posicion2 * imgFlecha.Width / 1.75;
+            imgFlecha.Scale = 1;
 
         }
 
         private void DibujarBillete(Grid GridAciertos, int cantidad, int pos)
         {
             if (pos > 16) return;
-            string nombreBarras1 = string.Format("money{0}.png", AFormatoCeros(cantidad, 3));
-            Image position11 = new Image
+            string nombreBillete = string.Format("money{0}.png", AFormatoCeros(cantidad, 3));
+            Image imgBillete = new Image
             {
-                Source = nombreBarras1
+                Source = nombreBillete
             };
 
             double ang = 0, seno = 0, sumaY = 0;
@@ -1472,11 +1472,11 @@ namespace Peldenix
                 sumaY = m * (1 + Math.Sin(seno + 3.0 / 2 * Math.PI));
             }
 
-            GridAciertos.Children.Add(position11, 0, 0);
-            position11.TranslationY = -(4 + GridAciertos.Height / 2) - sumaY;
-            position11.TranslationX = pos * position11.Width / 2;
-            position11.Scale = 0.85;
-            position11.Rotation = 90 - ang;
+            GridAciertos.Children.Add(imgBillete, 0, 0);
+            imgBillete.TranslationY = -(4 + GridAciertos.Height / 2) - sumaY;
+            imgBillete.TranslationX = pos * imgBillete.Width / 2;
+            imgBillete.Scale = 0.85;
+            imgBillete.Rotation = 90 - ang;
         }
         public static string AFormatoCeros(int cantidad, int cifras)
         {

@@ -179,31 +179,31 @@ namespace Peldenix
 
             var web = new HtmlWeb();
             var htmlDoc = await web.LoadFromWebAsync(url);
-            var htmlBody = htmlDoc.DocumentNode.SelectNodes("//table[@class='results']/tbody/tr");
+            var filas = htmlDoc.DocumentNode.SelectNodes("//table[@class='results']/tbody/tr");
             var titulo = htmlDoc.DocumentNode.SelectSingleNode("//div[@class='title_results_quiniela one']/h1").InnerText;
             Console.WriteLine("TITULO: " + titulo);
 
             string txt, txt2;
-            if (htmlBody != null)
+            if (filas != null)
             {
-                foreach (var table in htmlBody)
+                foreach (var fila in filas)
                 {
                     var doc = new HtmlDocument();
-                    doc.LoadHtml(table.InnerHtml);
-                    var htmlBody2 = doc.DocumentNode.SelectNodes("//td/span");
-                    if (htmlBody2 != null)
+                    doc.LoadHtml(fila.InnerHtml);
+                    var celdas = doc.DocumentNode.SelectNodes("//td/span");
+                    if (celdas != null)
                     {
-                        var tnum = table.SelectSingleNode("td[@class='tnum']/b").InnerText;
+                        var tnum = fila.SelectSingleNode("td[@class='tnum']/b").InnerText;
                         Console.WriteLine("tNum: " + tnum);
 
                         if (int.Parse(tnum) < 15)
                         {
-                            Console.WriteLine("Text X: " + htmlBody2[0].InnerHtml);
-                            Console.WriteLine(">" + htmlBody2[1].InnerHtml);
-                            if (htmlBody2[0].InnerHtml.Contains("-"))
+                            Console.WriteLine("Text X: " + celdas[0].InnerHtml);
+                            Console.WriteLine(">" + celdas[1].InnerHtml);
+                            if (celdas[0].InnerHtml.Contains("-"))
                             {
-                                txt = htmlBody2[1].InnerText.Replace(" ", "");
-                                txt2 = htmlBody2[0].InnerText.Replace(" ", "");
+                                txt = celdas[1].InnerText.Replace(" ", "");
+                                txt2 = celdas[0].InnerText.Replace(" ", "");
                                 txt = txt.Replace("\n", "");
                                 txt2 = txt2.Replace("\n", "");
 
@@ -226,10 +226,10 @@ namespace Peldenix
                         }
                         else
                         {
-                            Console.WriteLine("Text 15: " + htmlBody2[0].InnerHtml);
-                            Console.WriteLine(">" + htmlBody2[1].InnerHtml);
-                            txt = htmlBody2[1].InnerHtml.Replace(" ", "");
-                            txt2 = htmlBody2[0].InnerText.Replace(" ", "");
+                            Console.WriteLine("Text 15: " + celdas[0].InnerHtml);
+                            Console.WriteLine(">" + celdas[1].InnerHtml);
+                            txt = celdas[1].InnerHtml.Replace(" ", "");
+                            txt2 = celdas[0].InnerText.Replace(" ", "");
                             txt = txt.Replace("\n", "");
                             txt2 = txt2.Replace("\n", "");
 
@@ -293,34 +293,34 @@ namespace Peldenix
                 var marcadores = new int[15, 2];
                 var web = new HtmlWeb();
                 var htmlDoc = await web.LoadFromWebAsync(url);
-                var htmlBody = htmlDoc.DocumentNode.SelectNodes("//table[@class='results']/tbody/tr");
+                var filas = htmlDoc.DocumentNode.SelectNodes("//table[@class='results']/tbody/tr");
                 var titulo = htmlDoc.DocumentNode.SelectSingleNode("//div[@class='title_results_quiniela one']/h1")
                     .InnerText;
                 Console.WriteLine("TITULO: " + titulo);
 
                 string txt, txt2;
-                if (htmlBody != null)
+                if (filas != null)
                 {
-                    foreach (var table in htmlBody)
+                    foreach (var fila in filas)
                     {
                         var doc = new HtmlDocument();
-                        doc.LoadHtml(table.InnerHtml);
-                        var htmlBody2 = doc.DocumentNode.SelectNodes("//td/span");
-                        if (htmlBody2 != null)
+                        doc.LoadHtml(fila.InnerHtml);
+                        var celdas = doc.DocumentNode.SelectNodes("//td/span");
+                        if (celdas != null)
                         {
-                            var tnum = table.SelectSingleNode("td[@class='tnum']/b").InnerText;
+                            var tnum = fila.SelectSingleNode("td[@class='tnum']/b").InnerText;
                             Console.WriteLine("tNum: " + tnum);
 
                             if (int.Parse(tnum) < 15)
                             {
-                                Console.WriteLine("Text X: " + htmlBody2[0].InnerHtml);
-                                Console.WriteLine(">" + htmlBody2[1].InnerHtml);
-                                MarcadorToArray(htmlBody2[0].InnerText.Replace(" ", ""), marcadores,
+                                Console.WriteLine("Text X: " + celdas[0].InnerHtml);
+                                Console.WriteLine(">" + celdas[1].InnerHtml);
+                                MarcadorToArray(celdas[0].InnerText.Replace(" ", ""), marcadores,
                                     int.Parse(tnum) - 1);
-                                if (htmlBody2[0].InnerHtml.Contains("-"))
+                                if (celdas[0].InnerHtml.Contains("-"))
                                 {
-                                    txt = htmlBody2[1].InnerText.Replace(" ", "");
-                                    txt2 = htmlBody2[0].InnerText.Replace(" ", "");
+                                    txt = celdas[1].InnerText.Replace(" ", "");
+                                    txt2 = celdas[0].InnerText.Replace(" ", "");
                                     txt = txt.Replace("\n", "");
                                     txt2 = txt2.Replace("\n", "");
 
@@ -343,10 +343,10 @@ namespace Peldenix
                             }
                             else
                             {
-                                Console.WriteLine("Text 15: " + htmlBody2[0].InnerHtml);
-                                Console.WriteLine(">" + htmlBody2[1].InnerHtml);
-                                txt = htmlBody2[1].InnerHtml.Replace(" ", "");
-                                txt2 = htmlBody2[0].InnerText.Replace(" ", "");
+                                Console.WriteLine("Text 15: " + celdas[0].InnerHtml);
+                                Console.WriteLine(">" + celdas[1].InnerHtml);
+                                txt = celdas[1].InnerHtml.Replace(" ", "");
+                                txt2 = celdas[0].InnerText.Replace(" ", "");
                                 txt = txt.Replace("\n", "");
                                 txt2 = txt2.Replace("\n", "");
                                 MarcadorToArray(txt2, marcadores, int.Parse(tnum) - 1);
@@ -416,22 +416,22 @@ namespace Peldenix
             try
             {
                 var htmlDoc = await web.LoadFromWebAsync(url);
-                var marcolQuiniela = htmlDoc.DocumentNode.SelectSingleNode("//table[@class='matchTable quiniela core_noZebra borderedRows core_spaceBzero core_thin trans1 core_full core_dotted']/tbody");
+                var cuerpoQuiniela = htmlDoc.DocumentNode.SelectSingleNode("//table[@class='matchTable quiniela core_noZebra borderedRows core_spaceBzero core_thin trans1 core_full core_dotted']/tbody");
 
 
                 string txt, txt2;
                 for (var k = 1; k < 15; k++)
                 {
-                    var table = marcolQuiniela.SelectSingleNode("tr[" + k + "]");
+                    var fila = cuerpoQuiniela.SelectSingleNode("tr[" + k + "]");
                   
-                    txt = table.SelectSingleNode("td[4]/span").InnerText;
-                    txt2 = table.SelectSingleNode("td[6]/span").InnerText;
-                    var clases = table.SelectSingleNode("td[9]");
+                    txt = fila.SelectSingleNode("td[4]/span").InnerText;
+                    txt2 = fila.SelectSingleNode("td[6]/span").InnerText;
+                    var clases = fila.SelectSingleNode("td[9]");
                     var signo = "-";
                     for (var i = 1; i < 4; i++)
                     {
                        
-                        if (marcolQuiniela.SelectSingleNode("tr["+k+"]/td[9]/time") == null)
+                        if (cuerpoQuiniela.SelectSingleNode("tr["+k+"]/td[9]/time") == null)
                         {
                             var listaClases= clases.SelectSingleNode("span[" + i + "]").GetClasses();
                             if (listaClases.Contains("active"))
@@ -460,9 +460,9 @@ namespace Peldenix
                 txt = "";
                 for (var i = 1; i < 9; i++)
                 {
-                    if (htmlDoc.DocumentNode.SelectNodes("//tbody/tr[" + 15.ToString() + "]/td[9]/time") == null)
+                    if (htmlDoc.DocumentNode.SelectNodes("//tbody/tr[15]/td[9]/time") == null)
                     {
-                        var listaClases = htmlDoc.DocumentNode.SelectSingleNode("//tbody/tr[" + 15.ToString() + "]/td[9]/span[" + i + "]").GetClasses();
+                        var listaClases = htmlDoc.DocumentNode.SelectSingleNode("//tbody/tr[15]/td[9]/span[" + i + "]").GetClasses();
                         if (listaClases.Contains("active"))
                         {
                             if (i == 1){ txt = txt + "0"; }
