@@ -182,7 +182,7 @@ namespace Peldenix
             }
             set { }
         }
-        public double RentabilidadSignos { get => (double)100 * ProbabilidadBF / ProbabilidadLAE; set { } }
+        public double RentabilidadSignos { get => 100 * ProbabilidadBF / ProbabilidadLAE; set { } }
 
 
         public int TotalPremiosEstimadosCent

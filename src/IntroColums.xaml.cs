@@ -51,7 +51,6 @@ namespace Peldenix
         private void Inicializaciones()
         {
             var whiteLabelStyle = (Style)Resources["TablaAciertosTransLabelWhite"];
-            var grayLabelStyle = (Style)Resources["TablaAciertosTransLabelGray"];
             var pinkLabelStyle = (Style)Resources["TablaAciertosTransLabelPink"];
 
 

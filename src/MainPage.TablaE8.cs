@@ -41,7 +41,6 @@ namespace Peldenix
                 equipo2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[i].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
 
                 // Resultado
-                char resTexto = datosGlobales.CombinacionGanadora[i];
                 resultado = ResToInt(datosGlobales.CombinacionGanadora[i]);
                 resultadoReal = ResToInt(datosGlobales.CombinacionGanadoraReal[i]);
                 ((Label)GridTablaE8.Children[(i + 1) * 14]).Text = "" + (i + 1);

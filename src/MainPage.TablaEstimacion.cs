@@ -33,13 +33,12 @@ namespace Peldenix
 
             GridTablaEstimacion.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            Style styleTablaAciertosTransLabelWhite = (Style)Resources["TablaAciertosTransLabelWhite"];
             Style styleTablaAciertosTransLabelGray = (Style)Resources["TablaAciertosTransLabelGray"];
             Style styleTablaAciertosTransLabelPink = (Style)Resources["TablaAciertosTransLabelPink"];
 
             for (int i = 0; i < 12; i++)
             {
-                GridTablaEstimacion.Children.Add(new Label() { Style = (Style)styleTablaAciertosTransLabelPink }, i, 0);
+                GridTablaEstimacion.Children.Add(new Label() { Style = styleTablaAciertosTransLabelPink }, i, 0);
             }
 
             for (int i = 1; i < 15; i++)
@@ -51,7 +50,7 @@ namespace Peldenix
                         GridTablaEstimacion.Children.Add(
                             new Label()
                             {
-                                Style = (Style)styleTablaAciertosTransLabelPink,
+                                Style = styleTablaAciertosTransLabelPink,
                                 HorizontalTextAlignment = j == 10 ? TextAlignment.End : TextAlignment.Center
                             }, j, i);
                     }
@@ -60,7 +59,7 @@ namespace Peldenix
                         GridTablaEstimacion.Children.Add(
                             new Label()
                             {
-                                Style = (Style)styleTablaAciertosTransLabelGray,
+                                Style = styleTablaAciertosTransLabelGray,
                                 HorizontalTextAlignment = (j == 9 || j == 10 ? TextAlignment.End : TextAlignment.Center)
                             }, j, i);
                     }
@@ -68,7 +67,7 @@ namespace Peldenix
             }
             for (int i = 0; i < 12; i++)
             {
-                GridTablaEstimacion.Children.Add(new Label() { Style = (Style)styleTablaAciertosTransLabelPink }, i, 15);
+                GridTablaEstimacion.Children.Add(new Label() { Style = styleTablaAciertosTransLabelPink }, i, 15);
             }
             for (int i = 1; i < 15; i++)
             {
@@ -175,9 +174,9 @@ namespace Peldenix
 
             ((Label)GridTablaEstimacion.Children[13 * 12 + 9]).HorizontalTextAlignment = TextAlignment.Center;
             ((Label)GridTablaEstimacion.Children[13 * 12 + 10]).IsVisible = false;
-            Grid.SetColumnSpan(((Label)GridTablaEstimacion.Children[13 * 12 + 9]), 2);
-            Grid.SetRowSpan(((Label)GridTablaEstimacion.Children[14 * 12 + 9]), 2);
-            Grid.SetRowSpan(((Label)GridTablaEstimacion.Children[14 * 12 + 10]), 2);
+            Grid.SetColumnSpan(GridTablaEstimacion.Children[13 * 12 + 9], 2);
+            Grid.SetRowSpan(GridTablaEstimacion.Children[14 * 12 + 9], 2);
+            Grid.SetRowSpan(GridTablaEstimacion.Children[14 * 12 + 10], 2);
             ((Label)GridTablaEstimacion.Children[14 * 12 + 9]).BackgroundColor = Color.DarkRed;
             ((Label)GridTablaEstimacion.Children[14 * 12 + 10]).BackgroundColor = Color.DarkRed;
             ((Label)GridTablaEstimacion.Children[15 * 12 + 9]).IsVisible = false; // y esta etiqueta no
@@ -230,7 +229,6 @@ namespace Peldenix
                 string local = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[i].Equipo1 + "            ").Substring(0, 7).Trim();
                 string visitante = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[i].Equipo2 + "            ").Substring(0, 7).Trim();
 
-                int r1 = datosGlobales.CombinacionGanadora[i];
                 int r1_int = ResToInt(datosGlobales.CombinacionGanadora[i]);
                 int r1Real_int = ResToInt(datosGlobales.CombinacionGanadoraReal[i]);
 

@@ -15,7 +15,6 @@ namespace Peldenix
             GridTablaRentabilidad.IsVisible = true;
 
             var estiloAciertosWhite = (Style)Resources["TablaAciertosTransLabelWhite"];
-            var estiloAciertosGray = (Style)Resources["TablaAciertosTransLabelGray"];
             var estiloAciertosPink = (Style)Resources["TablaAciertosTransLabelPink"];
             VaciarGrid(GridTablaRentabilidad);			
 			GridTablaRentabilidad.Children.Add(new Label() { Text = "  #  ", Style = estiloAciertosPink }, 0, 0);
@@ -36,7 +35,6 @@ namespace Peldenix
             {
                 sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, 12).Trim();
                 sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, 12).Trim();
-                char ch = datosGlobales.CombinacionGanadora[j];                
                 k = ResToInt(datosGlobales.CombinacionGanadora[j]);
 
                 GridTablaRentabilidad.Children.Add(new Label() { Text = (j + 1).ToString(), Style = estiloAciertosWhite }, 0, j + 1);
@@ -144,7 +142,6 @@ namespace Peldenix
             {
                 sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, LONG_NOMBRES).Trim();
                 sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
-                char ch = datosGlobales.CombinacionGanadora[j];
                 k = ResToInt(datosGlobales.CombinacionGanadora[j]);
 
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 0]).Text = (j + 1).ToString();
@@ -202,7 +199,6 @@ namespace Peldenix
             j = 14;
             sNom1 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo1 + "            ").Substring(0, LONG_NOMBRES).Trim();
             sNom2 = (datosGlobales.quinielista.Quiniela[datosGlobales.PosJornada].Partit[j].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
-            char ch2 = datosGlobales.CombinacionGanadora[j];
             k = ResToInt(datosGlobales.CombinacionGanadora[j]);
 
             ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 0]).Text = (j + 1).ToString();

@@ -9,9 +9,7 @@ public partial class MainPage : ContentPage
     void MeterLabelsTablaE8()
     {
         Style claseTransLabelPlain = (Style)Resources["TablaAciertosTransLabelWhite"];
-        Style claseTransLabelGray = (Style)Resources["TablaAciertosTransLabelGray"];
         Style claseTransLabelBlue = (Style)Resources["TablaAciertosTransLabelBlue"];
-        Style claseTransLabelPink = (Style)Resources["TablaAciertosTransLabelPink"];
 
         // rellena E8 de Labels
         for (int j = 0; j < 14; j++)
@@ -119,7 +117,6 @@ public partial class MainPage : ContentPage
             strLocal = (this.datosGlobales.quinielista.Quiniela[this.datosGlobales.PosJornada].Partit[i].Equipo1 + "            ").Substring(0, LONG_NOMBRES).Trim();
             strVisit = (this.datosGlobales.quinielista.Quiniela[this.datosGlobales.PosJornada].Partit[i].Equipo2 + "            ").Substring(0, LONG_NOMBRES).Trim();
 
-            char combinacionGanadora = this.datosGlobales.CombinacionGanadora[i];
             signoCombinacionGanadora = this.ResToInt(this.datosGlobales.CombinacionGanadora[i]);
             signoCombinacionGanadoraReal = this.ResToInt(this.datosGlobales.CombinacionGanadoraReal[i]);
 

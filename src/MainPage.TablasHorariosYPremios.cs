@@ -147,7 +147,6 @@ namespace Peldenix
             }
 
             Style normal = (Style)Resources["TablaAciertosTransLabelWhite"];
-            Style darkgray = (Style)Resources["TablaAciertosTransLabelGray"];
             Style estiloCabecera = (Style)Resources["TablaAciertosTransLabelPink"];
             for(int i = 0; i < (4 + franjas); i++)
             {
@@ -243,7 +242,7 @@ namespace Peldenix
                 ((Label)GridTablaHorarios.Children[(i + 1) * columnasXFila + 1]).Text =  equipo1;
                 ((Label)GridTablaHorarios.Children[(i + 1) * columnasXFila + 2]).Text =  equipo2;
             ((Label)GridTablaHorarios.Children[(i + 1) * columnasXFila + 3]).Text =  datosGlobales.CombinacionGanadora[i] + "" + datosGlobales.CombinacionGanadora[i + 1];
-            backcolor = Xamarin.Forms.Color.FromHex("#ccff8888");;
+            backcolor = Xamarin.Forms.Color.FromHex("#ccff8888");
             if(datosGlobales.quinielaCombis.Horario.Partido[i].Orden == ordenMax.ToString()) backcolor = Xamarin.Forms.Color.Aqua; // pinta los que faltan antes
             if(datosGlobales.quinielaCombis.Horario.Partido[i].Orden == ordenSegMax.ToString()) backcolor = Xamarin.Forms.Color.LightGreen; // pinta los que faltan antes
             if(jugado) backcolor = Xamarin.Forms.Color.Gray;
@@ -300,7 +299,6 @@ namespace Peldenix
             });
 
             Style normal = (Style)Resources["TablaAciertosTransLabelWhite"];
-            Style darkgray = (Style)Resources["TablaAciertosTransLabelGray"];
             Style pink = (Style)Resources["TablaAciertosTransLabelPink"];
             
             GridTablaPremios.Children.Add(new Label

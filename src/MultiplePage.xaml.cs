@@ -29,8 +29,6 @@ namespace Peldenix
         void Inicializaciones()
         {
             var estiloLabel = (Style)Resources["TablaAciertosTransLabelWhite"];
-            var estiloLabelGris = (Style)Resources["TablaAciertosTransLabelGray"];
-            var estiloLabelRojo = (Style)Resources["TablaAciertosTransLabelPink"];
             lblJornada.Style = estiloLabel;
             GridMultiple.Children.Add(lblJornada, 4, 6, 19, 20);
             lblJornada.Text = "Jor.\n" + multiple.Jornada.ToString();

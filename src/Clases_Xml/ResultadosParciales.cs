@@ -14,7 +14,7 @@ namespace Peldenix
             CombGanadoraDefinitivos = "----------------";
 			for (int i = 0; i < 15; i++)
 			{
-				Marcadores[i, 0] = -1; ;
+				Marcadores[i, 0] = -1;
 				Marcadores[i, 1] = -1;
 			}
 		}
