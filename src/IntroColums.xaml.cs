@@ -184,11 +184,11 @@ namespace Peldenix
                                 6, 17);
 
             cols[14, 0] = new Label()
-            { Style = whiteLabelStyle, BackgroundColor = Color.Transparent, Text = "", ClassId = (49).ToString() };
+            { Style = whiteLabelStyle, BackgroundColor = Color.Transparent, Text = "", ClassId = "49" };
             cols[14, 1] = new Label()
-            { Style = whiteLabelStyle, Text = "", ClassId = (50).ToString() };
+            { Style = whiteLabelStyle, Text = "", ClassId = "50" };
             cols[14, 2] = new Label()
-            { Style = whiteLabelStyle, BackgroundColor = Color.Transparent, ClassId = (51).ToString() };
+            { Style = whiteLabelStyle, BackgroundColor = Color.Transparent, ClassId = "51" };
 
             GridIntroColumns.Children.Add(cols[14, 0], 7, 16);
             GridIntroColumns.Children.Add(cols[14, 1], 8, 16);
@@ -196,7 +196,7 @@ namespace Peldenix
 
 
             numColumnas = new Label
-            { Style = pinkLabelStyle, Text = "", ClassId = (49).ToString() };
+            { Style = pinkLabelStyle, Text = "", ClassId = "49" };
 
             GridIntroColumns.Children.Add(numColumnas, 1, 18);
             Grid.SetColumnSpan(numColumnas, 2);

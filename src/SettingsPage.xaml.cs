@@ -321,7 +321,7 @@ namespace Peldenix
         public string WebScraping()
         {
             string url = "https://www.quiniela15.com/resultados-quiniela/9";
-            string cadenaP14 = "", cadenaP15 = "", signoScraping;
+            string cadenaP14 = "", cadenaP15 = "";
             string M, S;
 
             var webGet = new HtmlWeb();
@@ -408,8 +408,7 @@ namespace Peldenix
             else
                 System.Console.WriteLine("No hay datos");
 
-            signoScraping = cadenaP15;
-            return signoScraping;
+            return cadenaP15;
         }
         public string marcadorToSigno(string marcador)
         {
