@@ -34,7 +34,7 @@ namespace Peldenix
             int red = 0;
             int green = 0;
             int blue = 0;
-            double col4 = 0.9 - (porc / 100d) / 0.9;
+            double col4 = (0.9 - (porc / 100d)) / 0.9;
             red = (int)(50 + (col4 * 205));
             green = (int)(150 + (col4 * 105));
             blue = (int)(50 + (col4 * 205));
@@ -46,7 +46,7 @@ namespace Peldenix
             int red = 0;
             int green = 0;
             int blue = 0;
-            double col4 = 0.9 - (porc / 100d) / 0.9;
+            double col4 = (0.9 - (porc / 100d)) / 0.9;
             red = (int)(150 + (col4 * 105));
             green = (int)(150 + (col4 * 105));
             blue = (int)(150 + (col4 * 105));

@@ -42,6 +42,9 @@ namespace Peldenix.Tests
             // Partido 1: LAE 20/17/63, BF 52.97/17.64/29.39; rentabilidad = BF * 100 / LAE
             Assert.Equal(new[] { "1", "20", "17", "63", "52", "17", "29", "264", "103", "46" },
                 Enumerable.Range(13 + 3, 10).Select(i => Texto(rentabilidad, i)));
+            // El tono va de 0% (el más claro) a 90%: 63% LAE está a (0.9 - 0.63) / 0.9 = 0.3 de su gris más oscuro al blanco
+            Assert.Equal(Color.FromRgb(181, 181, 181), rentabilidad.Children[13 + 6].BackgroundColor);
+            Assert.Equal(Color.FromRgb(136, 194, 136), rentabilidad.Children[13 + 7].BackgroundColor);    // 52% BF: 0.42
         }
 
         [Fact]
