@@ -49,12 +49,12 @@ namespace Peldenix
             {
                 if (!String.IsNullOrEmpty(entryTemporada.Text))
                 {
-                    int value = int.Parse(entryTemporada.Text);
+                    int.TryParse(entryTemporada.Text, out int value);
                     if(value>0 && value < 100) { datosGlobales.Temporada = value; }
                 }
                 if (!String.IsNullOrEmpty(entryJornada.Text))
                 {
-                    int value = int.Parse(entryJornada.Text);
+                    int.TryParse(entryJornada.Text, out int value);
                     if(value > 0 && value < 100) { datosGlobales.Jornada = value; }
                 }
             }

@@ -45,6 +45,7 @@ namespace Peldenix.Tests
             JornadaPage jornada = Abrir<JornadaPage>(pagina, "btnIntroJornada");
             Grid grid = jornada.FindByName<Grid>("GridJornada");
             Control<Entry>(grid, e => e.Placeholder == "Jornada").Text = "10";
+            Control<Entry>(grid, e => e.Placeholder == "Temporada").Text = "19.";   // no vale: se guarda sólo la jornada
             Boton(grid, "OK").SendClicked();
 
             Assert.Empty(pagina.Navigation.ModalStack);
