@@ -830,7 +830,7 @@ namespace Peldenix
             for (int i = 0; i < 11; i++)
             {
                 PorcentajesLAE[i, cg[i]] = 100 - PorcentajesLAE[i, cg[i]];
-                for (int j = 0; j < 12; j++)
+                for (int j = i + 1; j < 12; j++)
                 {
                     PorcentajesLAE[j, cg[j]] = 100 - PorcentajesLAE[j, cg[j]];
                     for (int k = j + 1; k < 13; k++)

@@ -85,6 +85,8 @@ namespace Peldenix.Tests
             // Aciertos de las 20 columnas contra 1X211X211X + 1X21 de la mejor columna: de 10 a 15
             Assert.Equal(new[] { "1", "2", "4", "0", "2", "0" }, Enumerable.Range(1, 6).Select(j => Texto(estimacion, j * 12 + 8)));
             Assert.EndsWith("€ ", Texto(estimacion, 5 * 12 + 9));
+            // 10 aciertos: las 1001 formas de fallar 4 de los 14 con los porcentajes LAE
+            Assert.Equal("136.69€ ", Texto(estimacion, 1 * 12 + 9));
             Assert.NotEqual("0.00€ ", Texto(estimacion, 7 * 12 + 10));
 
             PulsarEn(estimacion, "btnDerecha");
