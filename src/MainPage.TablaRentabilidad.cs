@@ -170,15 +170,15 @@ namespace Peldenix
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 6]).Text = n.ToString();
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 6]).BackgroundColor = Colores.PorcLAE(n);
 
-                n = (int)Math.Round(datosGlobales.PorcentajesBF[j, 0]);
+                n = (int)datosGlobales.PorcentajesBF[j, 0];
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 7]).Text = n.ToString();
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 7]).BackgroundColor = Colores.PorcBF(n);
 
-                n = (int)Math.Round(datosGlobales.PorcentajesBF[j, 1]);
+                n = (int)datosGlobales.PorcentajesBF[j, 1];
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 8]).Text = n.ToString();
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 8]).BackgroundColor = Colores.PorcBF(n);
 
-                n = (int)Math.Round(datosGlobales.PorcentajesBF[j, 2]);
+                n = (int)datosGlobales.PorcentajesBF[j, 2];
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 9]).Text = n.ToString();
                 ((Label)GridTablaRentabilidad.Children[(j + 1) * 13 + 9]).BackgroundColor = Colores.PorcBF(n);
 

@@ -194,6 +194,7 @@ namespace Peldenix.Tests
             PulsarEn(rentabilidad, "101");   // vacía el partido 1
             Assert.Equal("-", Texto(rentabilidad, 13 + 3));
             Assert.Equal("264", Texto(rentabilidad, 13 + 10));
+            Assert.Equal("52", Texto(rentabilidad, 13 + 7));   // BF 52.97, como al llenarla
         }
     }
 }
