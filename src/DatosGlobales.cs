@@ -882,7 +882,7 @@ namespace Peldenix
         {
             Uri requestUri = new Uri(settings.UrlColumnasJugadas);
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             string histCombsXML_WS = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
 
@@ -900,7 +900,7 @@ namespace Peldenix
         {
             Uri requestUri = new Uri(settings.UrlColumnasJugadasE8);
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             string histCombsXML_WS = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
 
@@ -919,7 +919,7 @@ namespace Peldenix
             string sUrl;
             if (quinielaCombis == null && Jornada == 0) sUrl = settings.UrlDatosJornada.Replace("{0}", ""); else sUrl = settings.UrlDatosJornada.Replace("{0}", Jornada.ToString());
             Uri requestUri = new Uri(sUrl);
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             quinielista = null;
 
             string sTemporada;
@@ -944,8 +944,8 @@ namespace Peldenix
             {
                 sUrl = "https://www.quinielista.es/xml/temporada.asp?Temporada=" + Temporada.ToString();
                 requestUri = new Uri(sUrl);
-                httpClient = new HttpClient();
-                string s = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
+                using HttpClient httpClientTemporada = new HttpClient();
+                string s = await(await httpClientTemporada.GetAsync(requestUri)).Content.ReadAsStringAsync();
                 serializer = new XmlSerializer(typeof(Quinielista));
                 using (XmlReader reader = LectorXmlSeguro(s))
                 {
@@ -982,7 +982,7 @@ namespace Peldenix
             }
 
             Uri requestUri = new Uri(sUrl);
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             string PorcBetFairXML_BF = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
 
@@ -1018,7 +1018,7 @@ namespace Peldenix
             }
 
             Uri requestUri = new Uri(sUrl);
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             string PorcLAEXML_LAE = await(await httpClient.GetAsync(requestUri)).Content.ReadAsStringAsync();
 
