@@ -58,6 +58,7 @@ namespace Peldenix
             }
             pickerUrlColumnasJugadas.SelectedItem = seleccion;
 
+            seleccion = "";
             foreach (string key in Settings.DiccionarioNameToUrlPorcentajeLAE().Keys)
             {
                 pickerUrlPorcentajeLAE.Items.Add(key);
@@ -69,6 +70,7 @@ namespace Peldenix
             }
             pickerUrlPorcentajeLAE.SelectedItem = seleccion;
 
+            seleccion = "";
             foreach (string key in Settings.DiccionarioNameToUrlPorcentajeBF().Keys)
             {
                 pickerUrlPorcentajeBF.Items.Add(key);
@@ -274,8 +276,8 @@ namespace Peldenix
 
             App.DAUtil_Settings.EditSettings(settings);
 
-            if (!string.IsNullOrEmpty( entrySignosNoJugados.Text))
-                settings.NoJugadosForzados = int.Parse(entrySignosNoJugados.Text);
+            if (int.TryParse(entrySignosNoJugados.Text, out int signos) && signos >= 0 && signos <= 14)
+                settings.NoJugadosForzados = signos;
 
             Navigation.PopModalAsync();
         }
@@ -305,10 +307,10 @@ namespace Peldenix
             if (!string.IsNullOrEmpty(entryUrlPorcentajeLAE.Text)) settings.UrlPorcentajeLAE = entryUrlPorcentajeLAE.Text;
             if (!string.IsNullOrEmpty(entryUrlPorcentajeBF.Text)) settings.UrlPorcentajeBF = entryUrlPorcentajeBF.Text;
             if (!string.IsNullOrEmpty(entryUrlDatosUsuarios.Text)) settings.UrlDatosUsuarios = entryUrlDatosUsuarios.Text;
-            if (!string.IsNullOrEmpty(entrySignosNoJugados.Text)) settings.NoJugadosForzados = int.Parse(entrySignosNoJugados.Text);
+            if (int.TryParse(entrySignosNoJugados.Text, out int signos)) settings.NoJugadosForzados = signos;
 
-            if (!string.IsNullOrEmpty(entryHoras.Text)) settings.Hora = int.Parse(entryHoras.Text);
-            if (!string.IsNullOrEmpty(entryMinutos.Text)) settings.Minutos = int.Parse(entryMinutos.Text);
+            if (int.TryParse(entryHoras.Text, out int hora)) settings.Hora = hora;
+            if (int.TryParse(entryMinutos.Text, out int minutos)) settings.Minutos = minutos;
 
             if (settings.NoJugadosForzados < 0 || settings.NoJugadosForzados > 14)
             {
@@ -329,7 +331,7 @@ namespace Peldenix
             HtmlDocument doc = webGet.Load(url);
 
             var NodesGanadores = doc.DocumentNode.SelectNodes("//table[@class='results']/tbody/tr");
-            string titulo=  doc.DocumentNode.SelectSingleNode("//div[@class='title_results_quiniela one']/h1").InnerText;
+            string titulo=  doc.DocumentNode.SelectSingleNode("//div[@class='title_results_quiniela one']/h1")?.InnerText;
             System.Console.WriteLine("TITULO: "+titulo);
             if (NodesGanadores != null)
             {

@@ -159,6 +159,18 @@ namespace Peldenix.Tests
             pagina = Arrancar();
             Descargar(pagina, "btnDescargar");
             Assert.StartsWith("J9 Cargada ", pagina.FindByName<Label>("lblLogo").Text);
+
+            // En modo debug: una hora que no es un número no se guarda, y los signos no jugados fuera de 0-14 quedan en 0
+            grid = Abrir<SettingsPage>(pagina, "btnSettingsMenu").FindByName<Grid>("GridSettings");
+            Campo("Usuario").Text = "admin_demo";
+            Campo("Contraseña").Text = "<DEBUG_PASSWORD_1>";
+            string hora = Campo("Hora").Text;
+            Campo("Hora").Text = "7.";
+            Campo("Incompletar columna ganadora").Text = "20";
+            Boton(grid, "OK").SendClicked();
+            grid = Abrir<SettingsPage>(pagina, "btnSettingsMenu").FindByName<Grid>("GridSettings");
+            Assert.Equal(hora, Campo("Hora").Text);
+            Assert.Equal("0", Campo("Incompletar columna ganadora").Text);
         }
     }
 }
